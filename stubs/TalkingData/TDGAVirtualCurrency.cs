@@ -1,0 +1,14 @@
+// Stand-in for the TalkingData game analytics SDK's TDGAVirtualCurrency: charge requests and their
+// success. Headless: each call is recorded in TalkingDataGA.Events; no payment happens.
+public class TDGAVirtualCurrency
+{
+	public static void OnChargeRequest( string orderId, string iapId, double currencyAmount, string currencyType, double virtualCurrencyAmount, string paymentType )
+	{
+		TalkingDataGA.Record( "TDGAVirtualCurrency.OnChargeRequest", orderId, iapId, currencyAmount, currencyType, virtualCurrencyAmount, paymentType );
+	}
+
+	public static void OnChargeSuccess( string orderId )
+	{
+		TalkingDataGA.Record( "TDGAVirtualCurrency.OnChargeSuccess", orderId );
+	}
+}
