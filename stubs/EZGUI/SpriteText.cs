@@ -12,8 +12,8 @@ public class SpriteText : MonoBehaviour
 	public float characterSpacing = 1f;
 	public float maxWidth = 0;
 
-	string text = "";
-	float characterSize = 1f;
+	[SerializeField] string text = "";
+	[SerializeField] float characterSize = 1f;
 
 	public string Text
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
-	float value;
+	[SerializeField] float value;
 
 	/// <summary>
 	/// The filled part, kept between 0 and 1 as EZ GUI does.

@@ -1,10 +1,5 @@
-// Stand-in for the TalkingData game analytics SDK's TDGAAccount: the player account. Headless: the
-// call is recorded in TalkingDataGA.Events.
+// Stand-in for the TalkingData game analytics SDK's TDGAAccount: the player account. Only the type:
+// LogoInit keeps a field of it and nothing calls the SDK's account methods.
 public class TDGAAccount
 {
-	public static TDGAAccount SetAccount( string accountId )
-	{
-		TalkingDataGA.Record( "TDGAAccount.SetAccount", accountId );
-		return new TDGAAccount();
-	}
 }

@@ -24,6 +24,7 @@ namespace UnityEngine
 		static int fillDepth;
 		internal static string pendingLevel;
 		internal static AsyncOperation pendingOperation;
+		static int pendingFrame;
 
 		/// <summary>Receives what a person would see change: scene loads, objects made and destroyed.</summary>
 		public static Action<string> Tracer;
@@ -43,6 +44,12 @@ namespace UnityEngine
 		/// <summary>Forgets every object, registry and setting: a fresh engine, as at a new start.</summary>
 		public static void Reset()
 		{
+			Tracer = null;
+			foreach (GameObject root in Roots().ToArray())
+			{
+				try { DestroyNow(root); }
+				catch (Exception) { }
+			}
 			scene.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			javaMessages.Clear(); scenes.Clear(); prefabs.Clear();
 			Resources.cache.Clear();
@@ -318,8 +325,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToArray()) DestroyNow(c);
+				foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
 				go.transform.SetParentLocal(null);
+				go.transform.destroyed = true;
 				go.destroyed = true;
 				scene.Remove(go);
 				Trace("destroyed " + go.name);
@@ -397,7 +405,8 @@ namespace UnityEngine
 				destroys.Remove(d);
 				DestroyNow(d.Key);
 			}
-			if (pendingLevel != null) LoadNow();
+			// An async load, as in Unity, finishes on a later frame: the loading screen's coroutines run once more.
+			if (pendingLevel != null && (pendingOperation == null || FrameCount > pendingFrame)) LoadNow();
 		}
 
 		static void RunStarts()
@@ -446,6 +455,7 @@ namespace UnityEngine
 			}
 			pendingLevel = name;
 			pendingOperation = op;
+			pendingFrame = FrameCount;
 		}
 
 		internal static Type FindType(string name)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Transform: position (world, as the parent's position plus the
 // local offset; rotation and scale do not carry down), local position, scale, Euler angles, the
-// parent (set with the world position kept), children by index or name, Translate and Rotate.
+// parent (set with the world position kept), children by index or name, Translate (along the
+// object's own axes unless Space.World) and Rotate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,10 +92,19 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void Translate(Vector3 translation) { position += translation; }
-		public void Translate(Vector3 translation, Space relativeTo) { position += translation; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-		public void Translate(float x, float y, float z, Space relativeTo) { position += new Vector3(x, y, z); }
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? Rotated(translation) : translation; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+
+		/// <summary>A direction along this object's own axes, as Unity turns it: z, then x, then y.</summary>
+		Vector3 Rotated(Vector3 v)
+		{
+			Vector3 a = eulerAngles * Mathf.Deg2Rad;
+			float x = v.x * Mathf.Cos(a.z) - v.y * Mathf.Sin(a.z), y = v.x * Mathf.Sin(a.z) + v.y * Mathf.Cos(a.z);
+			float y2 = y * Mathf.Cos(a.x) - v.z * Mathf.Sin(a.x), z = y * Mathf.Sin(a.x) + v.z * Mathf.Cos(a.x);
+			return new Vector3(x * Mathf.Cos(a.y) + z * Mathf.Sin(a.y), y2, -x * Mathf.Sin(a.y) + z * Mathf.Cos(a.y));
+		}
 		public void Rotate(Vector3 eulers) { localEulerAngles += eulers; }
 		public void Rotate(Vector3 eulers, Space relativeTo) { localEulerAngles += eulers; }
 		public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
