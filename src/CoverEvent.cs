@@ -88,8 +88,9 @@ public class CoverEvent : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The coins are credited only when the panel is built. The null guard means one credit per
-	/// panel until EZPushRewardReturn clears it.
+	/// Built once the buttons have slid in when the player comes back after 3 days or more. The
+	/// coins are credited when the panel is built, and differDay and the saved day are reset so
+	/// that the same absence is not credited again.
 	/// </summary>
 	private void CreatePushReward()
 	{
@@ -121,6 +122,8 @@ public class CoverEvent : MonoBehaviour {
 				tempRewardText.Text = "Coin * 2000";
 				StaticInfo.Profile.Coins += 2000;
 			}
+			StaticInfo.differDay = 0;
+			StaticInfo.Profile.day = DateTime.Now.Day;
 			FileOperation.SaveProfile();
 		}
 	}
@@ -135,8 +138,8 @@ public class CoverEvent : MonoBehaviour {
 
 	/// <summary>
 	/// Each frame runs a fixed sequence: logo and car, then the delayed logo sound, then the
-	/// buttons in, then the music and guide tips. After that come the button exit and the screen
-	/// switch.
+	/// buttons in, then the music, guide tips and return reward. After that come the button exit
+	/// and the screen switch.
 	/// </summary>
 	void Update () {
 		// The scale changes by 0.001 per frame, so one swing from 1.0 to 1.2 takes 200 frames. The
@@ -218,6 +221,11 @@ public class CoverEvent : MonoBehaviour {
 			   	}else{
 			   		curGameGuide.Text = "点击进入";
 			   	}
+		  	}
+		  	
+		  	if(StaticInfo.differDay >= 3)
+		  	{
+		  		CreatePushReward();
 		  	}
 		  	
 		  	// Assigning clip 0 to source 0 is what lets the per-frame ac.Play below produce the

@@ -81,19 +81,19 @@ public class FileOperation
 	}
 	
 	/// <summary>
-	/// Days from the saved day of the month to today. Only the day is saved, so a smaller day
-	/// than the saved one means the month has turned: 30 then 2 in a 31-day month gives 3. No
-	/// saved day (0) gives 0.
+	/// Days from the saved day of the month to today. Only the day is saved, so it is taken as
+	/// the last date with that day: 30 then 2 in a 31-day month gives 3, and 31 then March 1
+	/// goes back to January 31. No saved day (0) gives 0.
 	/// </summary>
 	private static int DifferDay(int savedDay, DateTime now){
 		if(savedDay <= 0){
 			return 0;
 		}
-		if(now.Day >= savedDay){
-			return now.Day - savedDay;
+		DateTime last = now.Date;
+		while(last.Day != savedDay){
+			last = last.AddDays(-1);
 		}
-		DateTime lastMonth = now.AddMonths(-1);
-		return now.Day + DateTime.DaysInMonth(lastMonth.Year, lastMonth.Month) - savedDay;
+		return (now.Date - last).Days;
 	}
 	
 	#region Text

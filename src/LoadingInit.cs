@@ -83,7 +83,7 @@ public class LoadingInit : MonoBehaviour
 		
 		if(StaticInfo.isEnglishEdition){
 			//创建提示字体
-			int selectSC=Random.Range(0,18);
+			int selectSC=Random.Range(0,19);
 			switch (selectSC) {
                 case 0:
 					font.Text="Tap the screen to jump, slide to right to step the gas";

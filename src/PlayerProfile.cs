@@ -52,7 +52,7 @@ public class PlayerProfile
 	public bool isRankSecondReward = true;
 	public bool isRankThirdlyReward = true;
 	
-	//每日奖励的日期 每日抽奖次数 退出游戏的日期
+	//每日奖励的日期 每日抽奖次数 退出游戏或领取回归奖励的日期
 	public int TomorrowDay = 0;
 	public int EveryDayRewardCount = 0;
 	public int day = 0;

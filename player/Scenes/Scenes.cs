@@ -10,5 +10,9 @@ public static partial class Scenes
 	public static void Register()
 	{
 		RegisterBoot();
+		RegisterRace();
+		RegisterEnd();
+		RegisterMenus();
+		RegisterReward();
 	}
 }
