@@ -26,7 +26,7 @@ public class GamePlayer
   key KEY               press a key (Escape, A, B, I, O) for one frame
   touch X Y             a finger taps the screen at X,Y
   swipe X1 Y1 X2 Y2     a finger swipes from X1,Y1 to X2,Y2
-  shake                 shake the phone for one frame
+  shake                 shake the phone: tilted left one frame, right the next
   android               run as on Android
   race MAP LEVEL        start a race as the level-select screen would (map 0-2, level 0-15)
   race                  start the race already selected (after a challenge)
@@ -71,7 +71,7 @@ public class GamePlayer
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0], true)); Engine.Frame(); break;
 			case "touch": Touch(new Vector2(Number(a[0]), Number(a[1]))); break;
 			case "swipe": Swipe(new Vector2(Number(a[0]), Number(a[1])), new Vector2(Number(a[2]), Number(a[3]))); break;
-			case "shake": Input.acceleration = new Vector3(3f, 3f, 3f); Engine.Frame(); Input.acceleration = Vector3.zero; break;
+			case "shake": Input.acceleration = new Vector3(-1f, 0f, 0f); Engine.Frame(); Input.acceleration = new Vector3(1f, 0f, 0f); Engine.Frame(); Input.acceleration = Vector3.zero; break;
 			case "android": Application.platform = RuntimePlatform.Android; output("platform Android"); break;
 			case "race": Race(a); break;
 			case "load": Application.LoadLevel(a[0]); Engine.Frame(); break;
@@ -122,12 +122,15 @@ public class GamePlayer
 		Engine.Frame();
 	}
 
+	/// <summary>A swipe: the finger goes down, moves through the midpoint to the end, and lifts.</summary>
 	public void Swipe(Vector2 from, Vector2 to)
 	{
 		FingerGestures.RaiseFingerDown(0, from);
 		Input.SetTouches(new UnityEngine.Touch { position = from, phase = TouchPhase.Began });
 		Engine.Frame();
-		Input.SetTouches(new UnityEngine.Touch { position = to, deltaPosition = to - from, phase = TouchPhase.Moved });
+		Input.SetTouches(new UnityEngine.Touch { position = (from + to) / 2f, deltaPosition = (to - from) / 2f, phase = TouchPhase.Moved });
+		Engine.Frame();
+		Input.SetTouches(new UnityEngine.Touch { position = to, deltaPosition = (to - from) / 2f, phase = TouchPhase.Moved });
 		Engine.Frame();
 		Input.SetTouches(new UnityEngine.Touch { position = to, phase = TouchPhase.Ended });
 		Engine.Frame();

@@ -1,12 +1,15 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// The player's car. It sets StaticInfo.Player and drives itself to the right along the roads that
 /// RoadBuilder lays: the car moves its own transform (there is no physics solver), keeps to the
-/// road height between a road's origin and its EndPos, and falls where no road holds it. A trap
-/// road that has collapsed (RoadStatus.IsDestroy) holds nothing, so a car that cannot jump or fly
-/// over it falls, loses HP and is set back on the next road that holds.
+/// road height between a road's origin and its EndPos, and falls where no road holds it.
+/// A trap road starts to collapse (RoadStatus.IsDestroy) when the car comes near; CollapseTime
+/// seconds of play later its middle gives way. A car fast enough with nitro is past it by then,
+/// and a jump or a fly crosses the gap; a car that drops into it loses HP and is set back on the
+/// next road that holds.
 /// HP is StaticInfo.HP; the fly and rocket items are counted in the profile. The upgrade levels
 /// (profile StrengthenLevels[car, attribute]: 0 jet device, 1 nitro recovery, 2 engine, 3 HP) give
 /// the fly time, the engine speed and the damage a hit costs; UIBar reads level 1 itself.
@@ -63,6 +66,10 @@ public class CarControl : MonoBehaviour {
 	private const float RiseSpeed = 8f;			//飞行时升高的速度
 	private const float RideHeight = 1f;		//车离路面的高度,与RoadBuilder放车时一致
 	private const float FallDepth = 8f;			//落下路面这么深就算掉落
+	private const float SnapDepth = 0.5f;		//低于路面不超过这么多时回到路面
+	private const float CollapseTime = 2.5f;	//陷阱地块开始塌陷后多久塌开
+	private const float GapStart = 0.35f;		//塌开的部分,按地块长度
+	private const float GapEnd = 0.65f;
 	private const float Damage = 25f;			//一次伤害
 	private const float HPDamageDown = 3f;		//每级生命减少的伤害
 	
@@ -76,6 +83,9 @@ public class CarControl : MonoBehaviour {
 	private bool isRocket;
 	private float hurtTime;
 	private float cdTime;
+	//比赛进行的时间与每个陷阱地块开始塌陷的时间
+	private float runTime;
+	private Dictionary<RoadStatus,float> collapseList = new Dictionary<RoadStatus,float>();
 	
 	void Awake ()
 	{
@@ -99,6 +109,18 @@ public class CarControl : MonoBehaviour {
 			return ;
 		}
 		float dt = Time.deltaTime;
+		runTime += dt;
+		foreach (var r in roadBuilder.RoadList) {
+			if(r == null)
+			{
+				continue ;
+			}
+			RoadStatus rs = r.GetComponentInChildren<RoadStatus>();
+			if(rs.HasTrap && rs.IsDestroy && !collapseList.ContainsKey(rs))
+			{
+				collapseList.Add(rs , runTime);
+			}
+		}
 		
 		if(CarState == Player_Car.Speed)
 		{
@@ -173,7 +195,7 @@ public class CarControl : MonoBehaviour {
 			vy -= Gravity * dt;
 			pos.y += vy * dt;
 			isGround = false;
-			if(hasGround && pos.y <= groundY + RideHeight)
+			if(hasGround && pos.y <= groundY + RideHeight && pos.y >= groundY + RideHeight - SnapDepth)
 			{
 				// On the road: the car keeps to its height, and the road's slope becomes vertical
 				// speed, so the car leaves the top of a ramp upwards.
@@ -391,7 +413,8 @@ public class CarControl : MonoBehaviour {
 	
 	/// <summary>
 	/// Height of the road that holds the car at x: the laid road whose origin and EndPos enclose x,
-	/// between their heights. False where there is no road, or only a collapsed trap road.
+	/// between their heights. False where there is no road, or in the gap of a trap road that has
+	/// given way.
 	/// </summary>
 	bool GroundAt(float x , out float y)
 	{
@@ -406,7 +429,8 @@ public class CarControl : MonoBehaviour {
 			Vector3 end = rs.EndPos.transform.position;
 			if(x >= start.x && x < end.x)
 			{
-				if(rs.HasTrap && rs.IsDestroy)
+				float part = (x - start.x) / (end.x - start.x);
+				if(IsGivenWay(rs) && part >= GapStart && part < GapEnd)
 				{
 					return false;
 				}
@@ -417,8 +441,13 @@ public class CarControl : MonoBehaviour {
 		return false;
 	}
 	
+	bool IsGivenWay(RoadStatus rs)
+	{
+		return collapseList.ContainsKey(rs) && runTime - collapseList[rs] >= CollapseTime;
+	}
+	
 	/// <summary>
-	/// Sets the car on the origin of the first road ahead of it that still holds.
+	/// Sets the car on the origin of the first road ahead of it that has not given way.
 	/// </summary>
 	void PutOnRoad()
 	{
@@ -428,7 +457,7 @@ public class CarControl : MonoBehaviour {
 				continue ;
 			}
 			RoadStatus rs = r.GetComponentInChildren<RoadStatus>();
-			if(r.transform.position.x >= transform.position.x && !(rs.HasTrap && rs.IsDestroy))
+			if(r.transform.position.x >= transform.position.x && !IsGivenWay(rs))
 			{
 				transform.position = r.transform.position + new Vector3(0 , RideHeight , 0);
 				lastGroundY = r.transform.position.y;

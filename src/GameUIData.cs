@@ -10,6 +10,8 @@ using UnityEngine;
 /// offers a revive (its buttons call GamingEvent.EZReviveYes/EZReviveNo, which set sureRevive: 1
 /// revive bought, 2 declined or unpaid); without one the lost-run frame shows. Two seconds later
 /// the results are loaded through the loading screen (LoadingInit.loadType 1), as story 12 does.
+/// It hands the race's AudioControl to StaticInfo.ScenesMusic, and grants the rocket that the
+/// in-race shop sold once billing reports it paid.
 /// </summary>
 public class GameUIData : MonoBehaviour {
 	
@@ -72,6 +74,8 @@ public class GameUIData : MonoBehaviour {
 		StaticInfo.CurrentPurple = 0;
 		StaticInfo.CurrentRed = 0;
 		StaticInfo.isArrive = false;
+		// The race's sounds (the AudioControl beside this script), played by key by the race scripts.
+		StaticInfo.ScenesMusic = GetComponent<AudioControl>();
 		// A race starts running, unless a story is shown first (StoryLogic unpauses after it).
 		StaticInfo.IsGamePause = StaticInfo.isGuideStory1 || StaticInfo.isGuideStory2;
 		
@@ -99,6 +103,17 @@ public class GameUIData : MonoBehaviour {
 			return ;
 		}
 		
+		// The in-race shop's rocket, once billing has reported it paid (GamingEvent.BuyComplete).
+		if(gEvent.isBuySucceed)
+		{
+			gEvent.isBuySucceed = false;
+			if(gEvent.clickNum == 1)
+			{
+				StaticInfo.Profile.RocketEjectorCount++ ;
+				gEvent.ChangePropText();
+				FileOperation.SaveProfile();
+			}
+		}
 		if(!StaticInfo.IsGamePause)
 		{
 			StaticInfo.CurrentTime += Time.deltaTime;

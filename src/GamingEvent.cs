@@ -182,6 +182,7 @@ public class GamingEvent : MonoBehaviour {
     /// </summary>
     void EZReload()
     {
+        Time.timeScale = 1.0f;
         LoadingInit.loadType = 0;
         Application.LoadLevel(curScene);
 

@@ -530,6 +530,7 @@ public class GuideGame : MonoBehaviour {
     void EZClickShopReturn()
     {
         DestoryGuideFrame();
+        StaticInfo.IsGamePause = false;
     }
 
     //购买商店指引
