@@ -161,10 +161,6 @@ public class EndInit : MonoBehaviour {
 		// and with no rank to beat the run always counts as a win.
 		if(CoverEvent.modelType == 2) //无限模式
 		{
-			if(StaticInfo.Profile != null)
-			{
-				StaticInfo.Profile.playerDistance = (int)StaticInfo.CurrentDistance;
-			}
 			starCount = 0;
 			if(StaticInfo.CurrentRank != null)
 			{
@@ -381,12 +377,15 @@ public class EndInit : MonoBehaviour {
 		}
 		else if(StaticInfo.Profile != null)
 		{
-			// While any isGudie flag is set, unlocking and first-clear rewards are skipped.
-			// Otherwise they run only on a story win. Level tips appear 2 s later, and only for
-			// runs under 3 stars.
+			// While any isGudie flag is set, unlocking and first-clear rewards are skipped; guide 1
+			// shows its reward tip instead. Otherwise they run only on a story win. Level tips
+			// appear 2 s later, and only for runs under 3 stars.
 			if(StaticInfo.Profile.isGudie1 || StaticInfo.Profile.isGudie2 || StaticInfo.Profile.isGudie3)
 			{
-				
+				if(StaticInfo.Profile.isGudie1)
+				{
+					StartCoroutine(Guide1Coroutine());
+				}
 			}
 			else
 			{
