@@ -167,6 +167,12 @@ public class EveryMarketing : MonoBehaviour
                     if (acObj == null)
                     {
                         acObj = GameObject.Find("AudioControlUI");
+                        // Entered straight from the results, the scene has no sound object yet.
+                        if (acObj == null)
+                        {
+                            acObj = (GameObject)GameObject.Instantiate(Resources.Load("UI/AudioControlUI"));
+                            acObj.name = "AudioControlUI";
+                        }
                         ac = acObj.GetComponent<AudioControlUI>();
                     }
                     //弹出按钮

@@ -94,11 +94,16 @@ public class EveryTimeTip : MonoBehaviour
             //电信礼包显示以后 会监测挑战提示的状态，如果没有显示也不显示 如果显示则马上消失
             if (marketing != null)
             {
-                // A pending offer cancels a challenge that is not yet shown. An invitation already
-                // on screen stays.
-                if (marketing.isCreateMarketing && curChallengeTip == null)
+                // A pending offer cancels a challenge that is not yet shown and closes one already
+                // on screen.
+                if (marketing.isCreateMarketing)
                 {
                     isCreateChallengeTip = false;
+                    if (curChallengeTip != null)
+                    {
+                        Destroy(curChallengeTip);
+                        curChallengeTip = null;
+                    }
                 }
                 if (isCreateChallengeTip)
                 {
@@ -136,6 +141,12 @@ public class EveryTimeTip : MonoBehaviour
                     if (acObj == null)
                     {
                         acObj = GameObject.Find("AudioControlUI");
+                        // Entered straight from the results, the scene has no sound object yet.
+                        if (acObj == null)
+                        {
+                            acObj = (GameObject)GameObject.Instantiate(Resources.Load("UI/AudioControlUI"));
+                            acObj.name = "AudioControlUI";
+                        }
                         ac = acObj.GetComponent<AudioControlUI>();
 
                         //传递声音接口
