@@ -118,7 +118,7 @@ public class RewardEvent : MonoBehaviour {
                     TTtime = 0;
                 }
             }
-            if (!slotMachineAni1.isBeginRoll && !slotMachineAni2.isBeginRoll && !slotMachineAni3.isBeginRoll)
+            if (!slotMachineAni1.isBeginRoll && !slotMachineAni2.isBeginRoll && !slotMachineAni3.isBeginRoll && !isGemMove)
             {
 
                 //1的检测宝石
@@ -349,7 +349,6 @@ public class RewardEvent : MonoBehaviour {
                 isGem1Sure = false;
                 isGem2Sure = false;
                 isGem3Sure = false;
-                isGemMove = false;
                 return;
             }
         }

@@ -305,10 +305,7 @@ public class RewardInit : MonoBehaviour
             {
                 StaticInfo.Profile.TomorrowDay = time.Day;
                 StaticInfo.Profile.TomorrowDay++;
-                // Only the in-memory count is cleared here; the profile's EveryDayRewardCount is
-                // left as is.
-                curRewardCount = 0;
-                FileOperation.SaveProfile();
+                EverydayResetRewardCount();
             }
         }
     }
