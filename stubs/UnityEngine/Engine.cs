@@ -319,18 +319,21 @@ namespace UnityEngine
 			destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
 		}
 
-		internal static void DestroyNow(Object obj)
+		internal static void DestroyNow(Object obj) { DestroyNow(obj, true); }
+
+		/// <summary>Destroys at once; only the object named in the call is traced, not its children.</summary>
+		static void DestroyNow(Object obj, bool trace)
 		{
 			if (obj == null) return;
 			if (obj is GameObject go)
 			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject, false);
 				foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
 				go.transform.SetParentLocal(null);
 				go.transform.destroyed = true;
 				go.destroyed = true;
 				scene.Remove(go);
-				Trace("destroyed " + go.name);
+				if (trace) Trace("destroyed " + go.name);
 				return;
 			}
 			if (obj is Component comp)
@@ -343,7 +346,7 @@ namespace UnityEngine
 					coroutines.RemoveAll(c => c.owner == mb);
 					invokes.RemoveAll(i => i.owner == mb);
 				}
-				if (comp is Transform && !comp.gameObject.destroyed) { DestroyNow(comp.gameObject); return; }
+				if (comp is Transform && !comp.gameObject.destroyed) { DestroyNow(comp.gameObject, trace); return; }
 				comp.gameObject.components.Remove(comp);
 			}
 			obj.destroyed = true;
@@ -438,7 +441,7 @@ namespace UnityEngine
 			AsyncOperation op = pendingOperation;
 			pendingLevel = null;
 			pendingOperation = null;
-			foreach (GameObject go in Roots().ToArray()) if (!go.keptOnLoad) DestroyNow(go);
+			foreach (GameObject go in Roots().ToArray()) if (!go.keptOnLoad) DestroyNow(go, false);
 			destroys.RemoveAll(d => d.Key.destroyed);
 			Application.loadedLevelName = name;
 			Trace("scene " + name);
