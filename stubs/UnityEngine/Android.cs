@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal object target;
 		internal Type type;
@@ -46,10 +46,6 @@ namespace UnityEngine
 
 		public T Call<T>(string methodName, params object[] args) { return Convert<T>(Invoke(methodName, args)); }
 
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
-
-		public T CallStatic<T>(string methodName, params object[] args) { return Convert<T>(Invoke(methodName, args)); }
-
 		public T GetStatic<T>(string fieldName)
 		{
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.Static;
@@ -64,8 +60,6 @@ namespace UnityEngine
 				return (T)(object)new AndroidJavaObject(value);
 			return (T)value;
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

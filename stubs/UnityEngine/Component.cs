@@ -17,16 +17,9 @@ namespace UnityEngine
 		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObjectRef.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObjectRef.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() where T : Component { return gameObjectRef.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectRef.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null) { gameObjectRef.BroadcastMessage(methodName, value); }
-		public bool CompareTag(string t) { return gameObjectRef.tag == t; }
 
 		public Animation animation { get { return gameObjectRef.animation; } }
 		public Renderer renderer { get { return gameObjectRef.renderer; } }
@@ -57,37 +50,15 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, onEnableSent;
 
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return Engine.StartCoroutine(this, (IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
-		}
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 	}
 
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal object waitFor;
 		internal float resumeAt;
 		internal int steppedFrame;
@@ -102,15 +73,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
 		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 }

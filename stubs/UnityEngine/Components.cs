@@ -13,8 +13,6 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
@@ -29,9 +27,7 @@ namespace UnityEngine
 		public float speed = 1f;
 		public WrapMode wrapMode;
 		public bool enabled;
-		public float weight = 1f;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 		internal bool Loops { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; } }
 	}
 
@@ -39,7 +35,6 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 
 		public AnimationState this[string name]
@@ -66,13 +61,7 @@ namespace UnityEngine
 
 		public AnimationClip GetClip(string name) { return State(name)?.clip; }
 
-		public int GetClipCount() { return states.Count; }
-
 		public bool Play() { return clip != null && Play(clip.name); }
-
-		public bool Play(PlayMode mode) { return Play(); }
-
-		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 
 		public bool Play(string animation)
 		{
@@ -84,8 +73,6 @@ namespace UnityEngine
 			s.time = 0f;
 			return true;
 		}
-
-		public void CrossFade(string animation) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
 
@@ -119,7 +106,6 @@ namespace UnityEngine
 		{
 			var a = (Animation)source;
 			clip = a.clip;
-			playAutomatically = a.playAutomatically;
 			wrapMode = a.wrapMode;
 			foreach (AnimationState s in a.states) AddState(s.clip, s.name).wrapMode = s.wrapMode;
 		}
@@ -136,7 +122,6 @@ namespace UnityEngine
 		public bool mute;
 		public bool loop;
 		public bool playOnAwake = true;
-		public float pitch = 1f;
 		float vol = 1f;
 		float played = -1f;
 		/// <summary>The clips PlayOneShot was given, newest last.</summary>
@@ -149,7 +134,6 @@ namespace UnityEngine
 		public void Play() { if (clip != null) played = 0f; }
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { played = -1f; }
-		public void Pause() { played = -1f; }
 		public void PlayOneShot(AudioClip c) { OneShots.Add(c); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { OneShots.Add(c); }
 
@@ -163,18 +147,13 @@ namespace UnityEngine
 		void IEngineComponent.CopyFrom(Component source, Func<object, object> remap)
 		{
 			var a = (AudioSource)source;
-			clip = a.clip; mute = a.mute; loop = a.loop; playOnAwake = a.playOnAwake; pitch = a.pitch; vol = a.vol;
+			clip = a.clip; mute = a.mute; loop = a.loop; playOnAwake = a.playOnAwake; vol = a.vol;
 		}
 	}
-
-	public class Texture : Object { }
-
-	public class Texture2D : Texture { }
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component, IEngineComponent
@@ -182,20 +161,18 @@ namespace UnityEngine
 		Material mat;
 		public bool enabled = true;
 		public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		void IEngineComponent.CopyFrom(Component source, Func<object, object> remap)
 		{
 			var r = (Renderer)source;
 			enabled = r.enabled;
-			if (r.mat != null) material = new Material { name = r.mat.name, color = r.mat.color, mainTexture = r.mat.mainTexture };
+			if (r.mat != null) material = new Material { name = r.mat.name, color = r.mat.color };
 		}
 	}
 
 	public sealed class Camera : Behaviour, IEngineComponent
 	{
 		public float orthographicSize = 4.8f;
-		public float depth;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -220,75 +197,48 @@ namespace UnityEngine
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
 		}
 
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = 2f * orthographicSize / Screen.height;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
-		}
-
 		void IEngineComponent.CopyFrom(Component source, Func<object, object> remap)
 		{
 			orthographicSize = ((Camera)source).orthographicSize;
-			depth = ((Camera)source).depth;
 		}
 	}
 
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Force, Impulse }
 
+	/// <summary>A body of mass 1: an impulse adds to the velocity, a force adds over one fixed step.</summary>
 	public sealed class Rigidbody : Component, IEngineComponent
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
-		public bool isKinematic;
-		public bool useGravity;
 
-		public void AddForce(Vector3 force, ForceMode mode)
+		public void AddForce(float x, float y, float z, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				default: velocity += force / mass * Time.fixedDeltaTime; break;
-			}
+			Vector3 force = new Vector3(x, y, z);
+			velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
 		}
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
+		internal void Step(float dt) { transform.position += velocity * dt; }
 
-		internal void Step(float dt) { if (!isKinematic) transform.position += velocity * dt; }
-
-		void IEngineComponent.CopyFrom(Component source, Func<object, object> remap)
-		{
-			var r = (Rigidbody)source;
-			velocity = r.velocity; mass = r.mass; isKinematic = r.isKinematic; useGravity = r.useGravity;
-		}
+		void IEngineComponent.CopyFrom(Component source, Func<object, object> remap) { velocity = ((Rigidbody)source).velocity; }
 	}
 
 	public class Collider : Component, IEngineComponent
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		public virtual void CopyFrom(Component source, Func<object, object> remap)
 		{
 			enabled = ((Collider)source).enabled;
-			isTrigger = ((Collider)source).isTrigger;
 		}
 	}
 
 	public sealed class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 
 		public override void CopyFrom(Component source, Func<object, object> remap)
 		{
 			base.CopyFrom(source, remap);
 			size = ((BoxCollider)source).size;
-			center = ((BoxCollider)source).center;
 		}
 	}
 

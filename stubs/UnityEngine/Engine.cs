@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string method;
-			public float at, repeat;
+			public float at;
 		}
 
 		internal static void Trace(string text) { Tracer?.Invoke(text); }
@@ -58,8 +58,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		/// <summary>Makes the hierarchy a prefab served by Resources.Load(path): it leaves the scene.</summary>
 		public static GameObject RegisterPrefab(string path, GameObject prefab)
@@ -260,19 +258,10 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { owner = owner, routine = routine, methodName = routine.GetType().Name };
+			var co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (name == null || c.methodName.Contains("<" + name + ">"))).ToArray())
-			{
-				c.done = true;
-				coroutines.Remove(c);
-			}
 		}
 
 		static void Step(Coroutine co)
@@ -302,17 +291,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string name, float time)
 		{
-			invokes.Add(new PendingInvoke { owner = mb, method = name, at = Time.time + time, repeat = repeat });
+			invokes.Add(new PendingInvoke { owner = mb, method = name, at = Time.time + time });
 		}
-
-		internal static void CancelInvoke(MonoBehaviour mb, string name)
-		{
-			invokes.RemoveAll(i => i.owner == mb && (name == null || i.method == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Any(i => i.owner == mb && i.method == name); }
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
@@ -388,7 +370,7 @@ namespace UnityEngine
 			foreach (PendingInvoke inv in invokes.ToArray())
 			{
 				if (Time.time < inv.at || !invokes.Contains(inv)) continue;
-				if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
+				invokes.Remove(inv);
 				if (Runs(inv.owner)) Invoke(inv.owner, inv.method, null);
 			}
 			foreach (Coroutine co in coroutines.ToArray())

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal bool keptOnLoad;
 		internal bool activeFlag = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -61,8 +60,6 @@ namespace UnityEngine
 			Engine.ActiveChanged(this, wasActive);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.SceneObjects())
@@ -81,18 +78,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponentInternal(typeof(T), true); }
 
 		public Component AddComponent(Type type) { return AddComponentInternal(type, true); }
@@ -109,7 +94,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			if (blank && !type.IsAbstract && type != typeof(MonoBehaviour) && type != typeof(Component) && type != typeof(Behaviour))
@@ -136,15 +121,6 @@ namespace UnityEngine
 			return components.OfType<T>().Where(c => !c.destroyed).ToArray();
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component
-		{
-			return new[] { transform }.Concat(transform.AllDescendants()).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -154,12 +130,6 @@ namespace UnityEngine
 				received |= Engine.Invoke(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			foreach (Transform t in new[] { transform }.Concat(transform.AllDescendants()).ToArray())
-				t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public Animation animation { get { return GetComponent<Animation>(); } }

@@ -73,8 +73,6 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -113,7 +111,6 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(root ? source.name + "(Clone)" : source.name, source.blank, false);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.activeSelf = source.activeSelf;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
@@ -18,7 +17,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 		/// <summary>The folder that holds the data files; the game's build copies them beside it.</summary>
-		public static string DataFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly string DataFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static Object Load(string path)
 		{
@@ -35,15 +34,6 @@ namespace UnityEngine
 			if (found == null) found = new GameObject(Path.GetFileName(path), true, true);
 			cache[path] = found;
 			return found;
-		}
-
-		public static Object Load(string path, Type type)
-		{
-			Object o = Load(path);
-			if (type.IsInstanceOfType(o)) return o;
-			o = (Object)Activator.CreateInstance(type, true);
-			o.name = Path.GetFileName(path);
-			return o;
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }

@@ -15,26 +15,22 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float fixedDeltaTime = FrameSeconds;
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get { return Engine.FrameCount; } }
 
 		internal static void Advance()
 		{
 			deltaTime = FrameSeconds * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += FrameSeconds;
 		}
 
-		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; }
+		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, A, B, C, D, I, O, P, Menu }
+	public enum KeyCode { Escape, A, B, I, O }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -54,8 +50,6 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { touchList = touches; }
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
@@ -152,10 +146,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static string GetString(string key) { return Values.TryGetValue(key, out string v) ? v : ""; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void Save() { }
 
 		internal static void Reset() { values = null; }
 	}
@@ -164,17 +154,11 @@ namespace UnityEngine
 	{
 		/// <summary>False keeps the console quiet (tests).</summary>
 		public static bool Echo = true;
-		public static readonly List<string> Lines = new List<string>();
 
 		public static void Log(object message)
 		{
-			string text = message == null ? "Null" : message.ToString();
-			if (Lines.Count > 1000) Lines.RemoveAt(0);
-			Lines.Add(text);
-			if (Echo) Console.WriteLine("[log] " + text);
+			if (Echo) Console.WriteLine("[log] " + (message == null ? "Null" : message.ToString()));
 		}
-
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("error: " + message); }
 	}
 
@@ -205,11 +189,5 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type) { }
 	}
 }

@@ -31,8 +31,6 @@ namespace UnityEngine
 		}
 
 		public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-		public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Vector3 lossyScale { get { return localScale; } }
 
 		public Transform parent
 		{
@@ -58,10 +56,6 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
-		public Vector3 forward { get { return Vector3.forward; } }
-		public Vector3 right { get { return Vector3.right; } }
-		public Vector3 up { get { return Vector3.up; } }
-
 		public Transform GetChild(int index)
 		{
 			if (gameObject.blank)
@@ -86,16 +80,9 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentRef) if (t == other) return true;
-			return false;
-		}
-
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? Rotated(translation) : translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		/// <summary>A direction along this object's own axes, as Unity turns it: z, then x, then y.</summary>
 		Vector3 Rotated(Vector3 v)
@@ -106,11 +93,8 @@ namespace UnityEngine
 			return new Vector3(x * Mathf.Cos(a.y) + z * Mathf.Sin(a.y), y2, -x * Mathf.Sin(a.y) + z * Mathf.Cos(a.y));
 		}
 		public void Rotate(Vector3 eulers) { localEulerAngles += eulers; }
-		public void Rotate(Vector3 eulers, Space relativeTo) { localEulerAngles += eulers; }
 		public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { localEulerAngles += new Vector3(x, y, z); }
-		public void LookAt(Transform target) { }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
+
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
