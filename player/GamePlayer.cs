@@ -145,13 +145,13 @@ public class GamePlayer
 			int map = int.Parse(a[0]), level = int.Parse(a[1]);
 			if (map < 0 || map > 2 || level < 0 || level > 15) { output("map 0-2, level 0-15"); return; }
 			if (SelectLevelInit.levelLock[map, level]) { output("level " + map + "-" + level + " is locked"); return; }
-			SelectMapInit.mapTypeId = map;
-			SelectLevelInit.levelId = level;
-			StaticInfo.SelectedLevelIndex = level + map * 16;
-			StaticInfo.SelectSC = SelectMapInit.scene[map];
+			SelectLevelInit.LoadLevel(map, level);
 		}
-		LoadingInit.loadType = 0;
-		Application.LoadLevel("Loading");
+		else
+		{
+			LoadingInit.loadType = 0;
+			Application.LoadLevel("Loading");
+		}
 		Engine.Frame();
 	}
 

@@ -103,7 +103,8 @@ public class GameUIData : MonoBehaviour {
 			return ;
 		}
 		
-		// The in-race shop's rocket, once billing has reported it paid (GamingEvent.BuyComplete).
+		// The in-race shop's rocket, once billing has reported it paid (GamingEvent.BuyComplete),
+		// and its magnet, opened as the magnet offer's Yes opens it.
 		if(gEvent.isBuySucceed)
 		{
 			gEvent.isBuySucceed = false;
@@ -111,6 +112,11 @@ public class GameUIData : MonoBehaviour {
 			{
 				StaticInfo.Profile.RocketEjectorCount++ ;
 				gEvent.ChangePropText();
+				FileOperation.SaveProfile();
+			}
+			else if(gEvent.clickNum == 3)
+			{
+				StaticInfo.Profile.isOpenMagnet = true;
 				FileOperation.SaveProfile();
 			}
 		}

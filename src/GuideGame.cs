@@ -484,6 +484,7 @@ public class GuideGame : MonoBehaviour {
 	}
 	
 	void EZClickRocket(){
+		isGuide2CreateRocket = false;
         if (StaticInfo.Profile != null && !StaticInfo.Profile.isBuyGame)
         {
             if (SelectMapInit.mapTypeId == 0 && SelectLevelInit.levelId == 1)

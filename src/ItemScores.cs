@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// An item on the road (RoadBuilder's Items/MDL_Items_01..08). The car picks it up when it comes
-/// within reach, on the road or in a jump; the item adds to the run's totals by its kind, shows the
+/// within reach (a wider one while the profile's magnet is open), on the road or in a jump; the item adds to the run's totals by its kind, shows the
 /// pickup effect (GoldEffPoint) when effects are on, and runs to GoldPoint before it goes. While
 /// Running it is not recycled.
 /// Kinds, by the number in the item's name: 01 a coin, 02 to 06 a black, blue, green, purple or red
@@ -16,6 +16,7 @@ public class ItemScores : MonoBehaviour {
 	public GameObject GoldEffPoint;
 	
 	private const float PickDistance = 1.5f;	//拾取距离
+	private const float MagnetDistance = 6f;	//磁铁打开时的拾取距离
 	private const float RunTime = 0.5f;			//飞向GoldPoint的时间
 	private float curTime;
 	
@@ -37,7 +38,8 @@ public class ItemScores : MonoBehaviour {
 			return ;
 		}
 		Vector3 d = StaticInfo.Player.transform.position - transform.position;
-		if(Mathf.Abs(d.x) < PickDistance && Mathf.Abs(d.y) < PickDistance)
+		float reach = StaticInfo.Profile.isOpenMagnet ? MagnetDistance : PickDistance;
+		if(Mathf.Abs(d.x) < reach && Mathf.Abs(d.y) < reach)
 		{
 			AddScore(ItemId(item.name));
 			if(StaticInfo.Profile.isOpenEffect)

@@ -536,11 +536,20 @@ public class EndTests
 		var g = new TestGame();
 		g.Player.Start();
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Cover", 1200));
+		// A new player's first race is the tutorial: its story and prompts are answered as they come.
+		g.Player.Execute("android");
 		g.Player.Execute("race 0 0");
-		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "EndCount", 60 * 300));
+		for (int i = 0; i < 60 * 60 && Application.loadedLevelName != "EndCount"; i++)
+		{
+			if (Count("Story1(Clone)") > 0) g.Player.Execute("tap StoryButton");
+			else if (Count("GuideClickJump(Clone)") + Count("GuideClickJump2(Clone)") > 0) g.Player.Execute("tap GuideFrame");
+			else if (Count("GuideSpeedUp(Clone)") + Count("GuideSpeedUp2(Clone)") > 0) g.Player.Execute("swipe 100 240 300 240");
+			else Engine.Frame();
+		}
 		Engine.Frame();
 		EndInit init = UnityEngine.Object.FindObjectOfType<EndInit>();
-		Assert.Equal(StaticInfo.GetCurrentStar() > 0, init.isWin);
+		Assert.True(init.isWin);
+		Assert.Equal(100f, StaticInfo.HP);
 		Assert.Equal(StaticInfo.CurrentDistance, StaticInfo.Profile.BestDistanceRecord[0, 0]);
 		Assert.True(Engine.RunUntil(() => Count("End_Star(Clone)") == StaticInfo.GetCurrentStar() && init.endCamera.activeSelf, 120));
 		Assert.True(Engine.RunUntil(() => Count("End_RewardTip(Clone)") == 1, 120));

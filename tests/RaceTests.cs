@@ -67,7 +67,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void FixedLevelLaysRoadsEndToEndPlacesItemsAndRecyclesOldOnes()
 	{
-		Race("0 1");
+		Race("0 5");
 		RoadBuilder rb = Builder();
 		Assert.Equal(new float[] { 0, 20, 40, 60, 80, 100 }, rb.RoadList.Select(r => r.transform.position.x));
 		Assert.Equal(new[] { "Road_Straight01(Clone)", "Road_Straight02(Clone)", "Road_Collapse02(Clone)" }, rb.RoadList.Take(3).Select(r => r.name));
@@ -87,7 +87,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void TrapRoadCollapsesAheadOfTheCarWithDustAndSoundAndFreezesWhilePaused()
 	{
-		TestGame g = Race("0 1");
+		TestGame g = Race("0 5");
 		RoadStatus trap = Builder().RoadList[2].GetComponent<RoadStatus>();
 		Assert.Equal(30f, trap.Distance);
 		Until(() => trap.IsDestroy);
@@ -162,7 +162,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void AnItemReachedAddsToTheRunsCoinsOrStones()
 	{
-		Race("0 0");
+		Race("0 4");
 		Assert.Equal(0, StaticInfo.CurrentCoins);
 		Until(() => CarX() > 19.5f);
 		Assert.Equal(4, StaticInfo.CurrentCoins);
@@ -180,7 +180,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void FinishingAStoryLevelOpensTheResultsWithTheRunsFigures()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		Until(() => Find("EndBuilding(Clone)") != null);
 		Assert.Equal(220f, Find("EndBuilding(Clone)").transform.position.x);
 		Until(() => Find("WinTip(Clone)") != null);
@@ -216,7 +216,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void ReviveNoEndsTheRaceAsALoss()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		Seconds(1);
 		StaticInfo.HP = 25;
 		Car().StartCoroutine(Car().thunderHitCar());
@@ -238,7 +238,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void ReviveYesBuysThroughBillingAndUnpaidLoses()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		StaticInfo.HP = 25;
 		Car().StartCoroutine(Car().thunderHitCar());
 		Engine.Frame();
@@ -249,7 +249,7 @@ public class RaceTests : IDisposable
 		Until(() => Application.loadedLevelName == "EndCount", 300);
 
 		// Only a test's own answer makes billing report a payment: the car is revived and drives on.
-		g = Race("0 0");
+		g = Race("0 4");
 		StaticInfo.HP = 25;
 		Car().StartCoroutine(Car().thunderHitCar());
 		Engine.Frame();
@@ -269,7 +269,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void TapJumpsAndAJumpIsRefusedWhileFlying()
 	{
-		TestGame g = Race("0 0", p => { p.isGudie1 = false; p.FlyEjectorCount = 1; });
+		TestGame g = Race("0 4", p => { p.isGudie1 = false; p.FlyEjectorCount = 1; });
 		g.Player.Execute("android");
 		Seconds(1);
 		g.Player.Execute("touch 400 240");
@@ -294,7 +294,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void SwipeRightSpendsANitroCellThatRefills()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		g.Player.Execute("android");
 		UIBar bar = Script<UIBar>();
 		g.Player.Execute("swipe 100 240 300 240");
@@ -320,7 +320,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void FiveTapsFreeASlowedCar()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		Seconds(1);
 		Car().StartCoroutine(Car().thunderHitCar());
 		Engine.Frames(30);
@@ -338,7 +338,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void FlyAndRocketSpendTheirCountsAndWaitForTheGuidesAndCoolDown()
 	{
-		TestGame g = Race("0 0", p => { p.FlyEjectorCount = 2; p.RocketEjectorCount = 1; });
+		TestGame g = Race("0 4", p => { p.FlyEjectorCount = 2; p.RocketEjectorCount = 1; });
 		Tap(g, "Btn_CarRocket");
 		Tap(g, "Btn_CarFly");
 		Assert.Equal(CarControl.Player_Car.Walk, Car().CarState);
@@ -362,12 +362,12 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void PauseMenuWaitsThreeSecondsAndLeadsOnThroughLoading()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		Assert.False(Find("Btn_Pause") != null);
 		g.Player.Execute("call GamingEvent.EZStop");
 		Assert.Equal(1f, Time.timeScale);
 
-		g = Race("0 0", p => p.isBuyGame = true);
+		g = Race("0 4", p => p.isBuyGame = true);
 		Tap(g, "Btn_Pause");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.NotNull(Find("GamingPanel"));
@@ -405,7 +405,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void InRaceShopSellsARocketOnlyWhenBillingReportsItPaid()
 	{
-		TestGame g = Race("0 0", p => p.isBuyGame = true);
+		TestGame g = Race("0 4", p => p.isBuyGame = true);
 		PastStart();
 		g.Player.Execute("call GamingEvent.EZGameShop");
 		Assert.Equal(1f, Time.timeScale);
@@ -426,10 +426,31 @@ public class RaceTests : IDisposable
 		Assert.NotNull(Find("GamingPanel"));
 	}
 
+	/// <summary>Issue 10: the in-race magnet is refused for the tutorial car, then opens and saved, and widens
+	/// the pickup reach.</summary>
+	[Fact]
+	public void InRaceMagnetIsRefusedForTheTutorialCarThenWidensThePickupReach()
+	{
+		TestGame g = Race("0 4", p => p.isBuyGame = true);
+		PastStart();
+		StaticInfo.Profile.isGudie1 = StaticInfo.Profile.isGudie3 = false;
+		Tap(g, "Btn_Shop");
+		Tap(g, "Btn_BuyMagnet");
+		Assert.False(StaticInfo.Profile.isOpenMagnet);
+		SelectPlayerInit.curPlayerCar = 1;
+		Tap(g, "Btn_BuyMagnet");
+		FileOperation.LoadProfile();
+		Assert.True(StaticInfo.Profile.isOpenMagnet);
+		Tap(g, "Btn_ShopReturn");
+		ItemScores item = Engine.SceneObjects().Select(o => o.GetComponent<ItemScores>()).First(i => i != null && i.transform.position.x > CarX() + 6);
+		Until(() => item.Running);
+		Assert.True(item.transform.position.x - CarX() > 4);
+	}
+
 	[Fact]
 	public void TheBackKeyOpensTheExitPrompt()
 	{
-		TestGame g = Race("0 0", p => p.isBuyGame = true);
+		TestGame g = Race("0 4", p => p.isBuyGame = true);
 		g.Player.Execute("android");
 		g.Player.Execute("key Escape");
 		Assert.Null(Find("ExitGame(Clone)"));
@@ -448,12 +469,21 @@ public class RaceTests : IDisposable
 
 	// ---- Tutorial prompts ----
 
+	/// <summary>Issue 10: map 0's first level is tutorial 97 with story 1, then its prompts; any other level but
+	/// the second (98, below) gives car 0 way to the profile's car.</summary>
 	[Fact]
-	public void ATutorialEventCreatesItsPrompt()
+	public void TheFirstLevelIsTheTutorialWithItsStoryThenItsPrompts()
 	{
-		TestGame g = Selected(97, 0, 0, "SC1");
+		TestGame g = Race("0 0");
+		Assert.Contains("text font: 点击屏幕进行跳跃，滑动手指向前加速", g.Output);
+		Assert.Equal(new object[] { "SC1", 97, 0 }, new object[] { Application.loadedLevelName, StaticInfo.SelectedLevelIndex, SelectPlayerInit.curPlayerCar });
+		Assert.True(StaticInfo.IsGamePause);
+		Tap(g, "StoryButton", 3);
+		Engine.Frame();
+		Assert.Null(Find("Story1(Clone)"));
+		Assert.False(StaticInfo.IsGamePause);
 		Until(() => Find("GuideClickJump(Clone)") != null);
-		Assert.InRange(CarX(), 52f, 53f);
+		Assert.InRange(CarX(), 65f, 66f);
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Equal("点击屏幕 = 跳跃", Find("FrameFont").GetComponent<SpriteText>().Text);
 		Engine.Frame();
@@ -464,6 +494,10 @@ public class RaceTests : IDisposable
 		Assert.Equal(1f, Time.timeScale);
 		Engine.Frames(3);
 		Assert.True(CarY() > y);
+
+		StaticInfo.Profile.curPlayerId = 2;
+		SelectLevelInit.LoadLevel(1, 3);
+		Assert.Equal(new object[] { 19, "SC2", 2 }, new object[] { StaticInfo.SelectedLevelIndex, StaticInfo.SelectSC, SelectPlayerInit.curPlayerCar });
 	}
 
 	[Fact]
@@ -496,7 +530,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void ShopPromptChainGrantsARocketAndFlyPromptGrantsAFly()
 	{
-		TestGame g = Race("0 0");
+		TestGame g = Race("0 4");
 		GuideGame guide = Script<GuideGame>();
 		Seconds(1);
 		guide.CreateClickShop();
@@ -520,10 +554,13 @@ public class RaceTests : IDisposable
 		Assert.Null(Find("GuideClickFly(Clone)"));
 	}
 
+	/// <summary>Issue 10: level 98's rocket prompt pauses until tapped; the later prompts then run on to the
+	/// lightning, the finish and the results.</summary>
 	[Fact]
-	public void RocketPromptOfLevelOnePausesAfterTwoAndAHalfSecondsUntilTapped()
+	public void RocketPromptOfLevelOnePausesUntilTappedAndTheTutorialRunsOnToTheResults()
 	{
-		TestGame g = Selected(98, 0, 1, "SC2");
+		TestGame g = Race("0 1");
+		Tap(g, "StoryButton", 3);
 		Until(() => Find("GuideClickRocket(Clone)") != null);
 		Seconds(2.6f);
 		Assert.True(StaticInfo.IsGamePause);
@@ -535,6 +572,17 @@ public class RaceTests : IDisposable
 		Assert.Equal(CarControl.Player_Car.Fly, Car().CarState);
 		Assert.Equal(0, StaticInfo.Profile.RocketEjectorCount);
 		Assert.Null(Find("GuideClickRocket(Clone)"));
+		Until(() => Find("GuideClickShop(Clone)") != null);
+		Tap(g, "Btn_Shop");
+		Tap(g, "BuyButton");
+		Tap(g, "ShopReturn");
+		Until(() => Find("GuideClickFly(Clone)") != null);
+		Seconds(1);
+		Tap(g, "Btn_fly");
+		Assert.False(StaticInfo.IsGamePause);
+		Until(() => Find("GuideClickJump(Clone)") != null);
+		Tap(g, "GuideFrame", 5);
+		Until(() => Application.loadedLevelName == "EndCount");
 	}
 
 	// ---- Stories ----
@@ -542,7 +590,7 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void StoryStepsEveryThreeSecondsOrOnATapThenUnpauses()
 	{
-		TestGame g = Selected(98, 0, 1, "SC2", p => StaticInfo.isGuideStory2 = true);
+		TestGame g = Race("0 1");
 		Assert.True(StaticInfo.IsGamePause);
 		Assert.NotNull(Find("Subtitle1"));
 		Assert.Null(Find("Subtitle2"));
