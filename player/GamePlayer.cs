@@ -27,6 +27,7 @@ public class GamePlayer
   touch X Y             a finger taps the screen at X,Y
   swipe X1 Y1 X2 Y2     a finger swipes from X1,Y1 to X2,Y2
   shake                 shake the phone: tilted left one frame, right the next
+  away                  the phone leaves the game for a moment and comes back
   android               run as on Android
   race MAP LEVEL        start a race as the level-select screen would (map 0-2, level 0-15)
   race                  start the race already selected (after a challenge)
@@ -72,12 +73,13 @@ public class GamePlayer
 			case "touch": Touch(new Vector2(Number(a[0]), Number(a[1]))); break;
 			case "swipe": Swipe(new Vector2(Number(a[0]), Number(a[1])), new Vector2(Number(a[2]), Number(a[3]))); break;
 			case "shake": Input.acceleration = new Vector3(-1f, 0f, 0f); Engine.Frame(); Input.acceleration = new Vector3(1f, 0f, 0f); Engine.Frame(); Input.acceleration = Vector3.zero; break;
+			case "away": Engine.ApplicationPause(true); Engine.Frame(); Engine.ApplicationPause(false); Engine.Frame(); break;
 			case "android": Application.platform = RuntimePlatform.Android; output("platform Android"); break;
 			case "race": Race(a); break;
 			case "load": Application.LoadLevel(a[0]); Engine.Frame(); break;
 			case "show": Show(); break;
 			case "profile": Profile(); break;
-			case "quit": Application.Quit(); break;
+			case "quit": Application.Quit(); Engine.Frame(); break;
 			default: output("unknown command '" + command + "'; type 'help'"); break;
 		}
 	}

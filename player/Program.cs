@@ -16,6 +16,8 @@ public static class Program
 			if (args[i] == "--data" && i + 1 < args.Length) Application.persistentDataPath = args[++i];
 			else script = args[i];
 		}
+		// Unity seeds its Random anew at each start.
+		UnityEngine.Random.InitState(Environment.TickCount);
 		var player = new GamePlayer(Console.WriteLine);
 		player.Start();
 		TextReader input = script != null ? new StreamReader(script) : Console.In;

@@ -390,6 +390,20 @@ public class BootTests
 		Assert.Contains("TalkingDataGA.OnEnd:", TalkingDataGA.Events);
 	}
 
+	/// <summary>Issue 11: the phone leaving and coming back, then the quit, reach billing through Purchase.</summary>
+	[Fact]
+	public void LeavingComingBackAndQuittingReachBillingInOrder()
+	{
+		TestGame g = NewGame();
+		ToCover(g);
+		Android.Billing.UnityMiddle.Calls.Clear();
+		g.Player.Execute("away");
+		Assert.Equal(new[] { "onStop", "onStart" }, Android.Billing.UnityMiddle.Calls);
+		g.Player.Execute("quit");
+		Assert.Equal(new[] { "onStop", "onStart", "onDestroy" }, Android.Billing.UnityMiddle.Calls);
+		Assert.Empty(Engine.SceneObjects());
+	}
+
 	// The return reward.
 	[Fact]
 	public void ReturnRewardAfterThreeDaysOrMoreIsCreditedOnce()

@@ -6,12 +6,6 @@ public static partial class Scenes
 	/// <summary>The gems' names, in the order RewardInit.gemsCount counts them.</summary>
 	static readonly string[] RewardGemNames = { "Reward_Green", "Reward_Red", "Reward_Blue", "Reward_Gray", "Reward_Purple", "Reward_Yellow" };
 
-	/// <summary>The treasure draw's own prefabs: nothing loads one by path (the reels hold the gems,
-	/// and the activation tip's blank placeholder has the children CreateJFDTip finds).</summary>
-	static void RegisterReward()
-	{
-	}
-
 	/// <summary>The treasure draw screen. RewardEvent's object, found by name by RewardLight, carries
 	/// the draw; the blank prefab fills its references (RewardInit, the reels, their detection objects,
 	/// JFDEffectShow, StoryLogic, the popups) with objects of their own, which are put in place here.

@@ -13,6 +13,5 @@ public static partial class Scenes
 		RegisterRace();
 		RegisterEnd();
 		RegisterMenus();
-		RegisterReward();
 	}
 }

@@ -334,6 +334,13 @@ namespace UnityEngine
 			obj.destroyed = true;
 		}
 
+		/// <summary>The phone leaves the game (true) or comes back to it (false): OnApplicationPause goes to
+		/// every running script, as Unity sends it.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (Runs(mb)) Invoke(mb, "OnApplicationPause", paused);
+		}
+
 		/// <summary>Queues a call from the Java side, delivered on the next frame as Unity's
 		/// UnitySendMessage is: SendMessage to the active object of that name.</summary>
 		public static void UnitySendMessage(string objectName, string method, string arg)
@@ -390,8 +397,10 @@ namespace UnityEngine
 				destroys.Remove(d);
 				DestroyNow(d.Key);
 			}
+			// A quit, as in Unity, destroys every object at the end of the frame.
+			if (QuitRequested) foreach (GameObject go in Roots().ToArray()) DestroyNow(go);
 			// An async load, as in Unity, finishes on a later frame: the loading screen's coroutines run once more.
-			if (pendingLevel != null && (pendingOperation == null || FrameCount > pendingFrame)) LoadNow();
+			else if (pendingLevel != null && (pendingOperation == null || FrameCount > pendingFrame)) LoadNow();
 		}
 
 		static void RunStarts()
