@@ -1,7 +1,8 @@
 // The engine stand-in's own loop (it has no counterpart in Unity's API): the scene's objects, the
 // frame (Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, OnGUI, then destroys and a
-// pending scene load), the scene and prefab registries the player fills, blank placeholders for
-// missing art, and UnitySendMessage for callbacks from the Java side.
+// quit or a pending scene load), the app leaving and coming back, the scene and prefab registries
+// the player fills, blank placeholders for missing art, and UnitySendMessage for callbacks from the
+// Java side.
 using System;
 using System.Collections;
 using System.Collections.Generic;
