@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// An item on the road (RoadBuilder's Items/MDL_Items_01..08). The car picks it up when it comes
-/// within reach (a wider one while the profile's magnet is open), on the road or in a jump; the item adds to the run's totals by its kind, shows the
-/// pickup effect (GoldEffPoint) when effects are on, and runs to GoldPoint before it goes. While
-/// Running it is not recycled.
+/// within reach (a wider one while the profile's magnet is open), on the road or in a jump; the
+/// item adds to the run's totals by its kind, shows the pickup effect (GoldEffPoint) when effects
+/// are on, and runs to GoldPoint before it goes. While Running it is not recycled.
 /// Kinds, by the number in the item's name: 01 a coin, 02 to 06 a black, blue, green, purple or red
 /// stone, 07 the special item (50 coins), 08 a coin bag (10 coins; the small version's stand-in for
 /// every stone).
