@@ -165,10 +165,10 @@ public class RoadBuilder : MonoBehaviour {
 		}
 		if(RoadList.Count > 2)
 		{
-			// Picks the road Count - 3 from the end as the trigger; once the player passes its
-			// origin, the next segment is laid. With Count 6 this is the third segment from the
-			// end, so three segments always lie ahead of it.
-			GameObject road = RoadList[RoadList.Count - (Count - 3)];
+			// Picks the road Count - 3 from the end (at least the last one) as the trigger; once the
+			// player passes its origin, the next segment is laid. With Count 6 this is the third
+			// segment from the end, so three segments always lie ahead of it.
+			GameObject road = RoadList[RoadList.Count - Math.Max(Count - 3, 1)];
 			if(player != null)
 			{
 				foreach(var r in RoadList)
@@ -816,11 +816,11 @@ public class RoadBuilder : MonoBehaviour {
 	string CheckStraight(RoadModel rm)
 	{
 		if (rm.RoadType == 0) {
-			if (StraightCount >= lv.MaxStraight) {
+			// Rejected roads are redrawn by recursion, so a limit holds only while a road of the
+			// other type can be drawn (safe roads alone in a gold stretch); else the road is taken.
+			if (StraightCount >= lv.MaxStraight && (IsGold ? SafeRoad : lv.Roads).Exists(r => r.RoadType != 0)) {
 				PreloadObj(rm.FileName);
-				// Rejected roads are redrawn by recursion, so a level whose only choices break
-				// both limits recurses without end. Preloading the rejected road warms the cache
-				// for a later pick.
+				// Preloading the rejected road warms the cache for a later pick.
 				return RandomKey();
 			} 
 			else if(!string.IsNullOrEmpty(NextRoadName) && NextRoadName == rm.FileName)
@@ -840,7 +840,7 @@ public class RoadBuilder : MonoBehaviour {
 		} 
 		else 
 		{
-			if (SlopeCount >= lv.MaxSlope) {
+			if (SlopeCount >= lv.MaxSlope && (IsGold ? SafeRoad : lv.Roads).Exists(r => r.RoadType == 0)) {
 				PreloadObj(rm.FileName);
 				return RandomKey();
 			} 

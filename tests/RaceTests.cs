@@ -24,19 +24,26 @@ public class RaceTests : IDisposable
 		return g;
 	}
 
-	/// <summary>Boots and starts the race MAP LEVEL (unlocked first), or the selection made by the caller.</summary>
-	static TestGame Race(string race, Action<PlayerProfile> setup = null)
+	/// <summary>Boots and starts the race MAP LEVEL (unlocked first), or the selection made by the caller;
+	/// edit changes the level's roads once loaded, before any is laid.</summary>
+	static TestGame Race(string race, Action<PlayerProfile> setup = null, Action<List<RoadModel>> edit = null)
 	{
 		TestGame g = Boot();
 		setup?.Invoke(StaticInfo.Profile);
 		if (race.Contains(' ')) SelectLevelInit.levelLock[int.Parse(race.Split(' ')[0]), int.Parse(race.Split(' ')[1])] = false;
+		StaticInfo.CurrentLevel = null;
 		g.Player.Execute("race " + race);
+		if (edit != null)
+		{
+			Until(() => StaticInfo.CurrentLevel != null);
+			edit(StaticInfo.CurrentLevel.Roads);
+		}
 		Until(() => Builder() != null && Builder().RoadCount > 0);
 		return g;
 	}
 
 	/// <summary>Starts a level the way the results or ranking screens select it.</summary>
-	static TestGame Selected(int index, int map, int level, string scene, Action<PlayerProfile> setup = null)
+	static TestGame Selected(int index, int map, int level, string scene, Action<PlayerProfile> setup = null, Action<List<RoadModel>> edit = null)
 	{
 		return Race("", p =>
 		{
@@ -45,7 +52,7 @@ public class RaceTests : IDisposable
 			StaticInfo.SelectedLevelIndex = index;
 			StaticInfo.SelectSC = scene;
 			setup?.Invoke(p);
-		});
+		}, edit);
 	}
 
 	static void Until(Func<bool> condition, int frames = 4000) { Assert.True(Engine.RunUntil(condition, frames)); }
@@ -82,6 +89,16 @@ public class RaceTests : IDisposable
 		Assert.True(first == null);
 		Assert.Equal(6, Builder().RoadList.Count);
 		Assert.Equal(180f, rb.RoadList.Last().transform.position.x);
+	}
+
+	/// <summary>Issue 15, find 8: a fixed level of three roads.</summary>
+	[Fact]
+	public void ThreeRoadLevelLaysThemAllAndItsTrapCollapses()
+	{
+		Race("0 5", edit: roads => roads.RemoveRange(3, roads.Count - 3));
+		Assert.Equal(3, Builder().RoadList.Count);
+		RoadStatus trap = Builder().RoadList[2].GetComponent<RoadStatus>();
+		Until(() => trap.IsDestroy);
 	}
 
 	[Fact]
@@ -143,6 +160,15 @@ public class RaceTests : IDisposable
 		Assert.DoesNotContain(Engine.SceneObjects(), o => o.name.StartsWith("MDL_Items") && o.transform.position.x < CarX() - 200);
 		GameObject feng = Find("Tornado(Clone)");
 		Assert.True(feng.transform.position.x < CarX());
+	}
+
+	/// <summary>Issue 15, find 15: a random level with no road that may follow the straights over the limit.</summary>
+	[Fact]
+	public void RandomLevelWithOnlyStraightsGoesOnPastTheStraightLimit()
+	{
+		Selected(100, 0, 0, "SC1", p => CoverEvent.modelType = 2, roads => roads.RemoveAll(r => r.RoadType != 0));
+		Until(() => Builder().RoadCount >= 8);
+		Assert.All(Builder().RoadList, r => Assert.Equal(RoadStatus.RoadType.Straight, r.GetComponent<RoadStatus>().Type));
 	}
 
 	[Fact]
