@@ -156,8 +156,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;						
 						break;
 					// This runs only once, because clearing isGuideStory1 means this branch is not
-					// taken on the next frame.
-					case 3:
+					// taken on the next frame. It also takes a step count that a tap moved past 3.
+					default:
 						//销毁第一关剧情引导
 						DestoryStory();
 						StaticInfo.isGuideStory1=false;
@@ -208,7 +208,7 @@ public class StoryLogic : MonoBehaviour {
 						}
 						curOrderTime+=Time.deltaTime;						
 						break;
-					case 3:
+					default:
 						//销毁第二关剧情引导
 						DestoryStory();		
 			
@@ -279,7 +279,7 @@ public class StoryLogic : MonoBehaviour {
 						break;
 					// Level three ends with no camera move. The level prefab is swapped for the
 					// cover prefab, which is then passed to UIFixer, and all audio is stopped.
-					case 4:
+					default:
 						//销毁第三关剧情引导
 						DestoryStory();
 						StaticInfo.isGuideStory3=false;
@@ -319,9 +319,10 @@ public class StoryLogic : MonoBehaviour {
 
 	//触发
 	void EZClick(){
-		// Extra taps can move orderID past the last case. After that, no case matches, so Update
-		// does nothing for the guide.
+		// A tap in the frame the step time also moves on goes past the last case, which the
+		// closing default takes. The next step gets its full time.
 		orderID++;
+		curOrderTime=0;
 	}
 	//销毁
 	public void DestoryStory(){

@@ -637,6 +637,26 @@ public class RaceTests : IDisposable
 		Assert.True(StaticInfo.CurrentDistance > 5);
 	}
 
+	/// <summary>Issue 15, find 10: a tap starts the next step's time afresh, and a tap that lands with the
+	/// step's own move on still closes the story.</summary>
+	[Fact]
+	public void ATapRestartsTheStepTimeAndTwoMovesAtOnceStillCloseTheStory()
+	{
+		TestGame g = Race("0 1");
+		Seconds(2.9f);
+		Tap(g, "StoryButton");
+		Seconds(2.5f);
+		Assert.Null(Find("Subtitle3"));
+		Tap(g, "StoryButton");
+		Assert.NotNull(Find("Subtitle3"));
+		UIButton button = Find("StoryButton").GetComponent<UIButton>();
+		button.Tap();
+		button.Tap();
+		Engine.Frame();
+		Assert.Null(Find("Story2(Clone)"));
+		Assert.False(StaticInfo.IsGamePause);
+	}
+
 	[Fact]
 	public void LastLevelEndsWithStory12ThenTheResults()
 	{
