@@ -119,15 +119,15 @@ public class GuideGame : MonoBehaviour {
 		}
 
 		if (curContinuationJump != null) {
-			// Five taps, counted by EZContinuationJump, free the car. clickdown resets only when
-			// the car was in the Slow state; otherwise the count carries over.
+			// Five taps, counted by EZContinuationJump, free the car. clickdown resets with the
+			// prompt, so the next prompt counts its own five.
 			if(clickdown>=5){
 				if(StaticInfo.Player.GetComponent<CarControl>().CarState == CarControl.Player_Car.Slow){
 					StaticInfo.Player.GetComponent<CarControl>().CarVReturn();
-					clickdown = 0;
 					StaticInfo.Player.GetComponent<CarControl>().CarState=
 						CarControl.Player_Car.Walk;
 				}
+				clickdown = 0;
 
 				Destroy(curContinuationJump);
 				curContinuationJump = null;
@@ -239,9 +239,8 @@ public class GuideGame : MonoBehaviour {
 			curContinuationJump = (GameObject)Instantiate(guideClickJump);
 			curContinuationJump.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
 			curContinuationJump.transform.parent = UIParent.transform;
-			// Unlike the other prompts, the label here is looked up directly under the root, not
-			// under GuideFrame.
-			SpriteText GuideFrame_SpriteText = curContinuationJump.transform.FindChild("FrameFont").GetComponent<SpriteText>();
+			// The jump prompt's label sits under GuideFrame.
+			SpriteText GuideFrame_SpriteText = curContinuationJump.transform.FindChild("GuideFrame").FindChild("FrameFont").GetComponent<SpriteText>();
 
             if (StaticInfo.isEnglishEdition) GuideFrame_SpriteText.Text = "Tap the screen for five times to free the lightning";
             else GuideFrame_SpriteText.Text = "连点5下屏幕 = 解除闪电";
@@ -408,6 +407,7 @@ public class GuideGame : MonoBehaviour {
 
     //生成危险字样提示
 	public void CreateClickDangerous(string str){
+		DestroyAll();
 		curGuideFrame = (GameObject)Instantiate(guideClickDangerous);
 		curGuideFrame.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
 		curGuideFrame.transform.parent = UIParent.transform;

@@ -578,6 +578,12 @@ public class RaceTests : IDisposable
 		Assert.Equal(CarControl.Player_Car.Fly, Car().CarState);
 		Assert.Equal(0, StaticInfo.Profile.FlyEjectorCount);
 		Assert.Null(Find("GuideClickFly(Clone)"));
+
+		// Issue 15, find 16: a warning takes the prompts' slot as the others do.
+		guide.CreateClickFly();
+		guide.CreateClickDangerous("");
+		Engine.Frame();
+		Assert.Null(Find("GuideClickFly(Clone)"));
 	}
 
 	/// <summary>Issue 10: level 98's rocket prompt pauses until tapped; the later prompts then run on to the
@@ -607,6 +613,8 @@ public class RaceTests : IDisposable
 		Tap(g, "Btn_fly");
 		Assert.False(StaticInfo.IsGamePause);
 		Until(() => Find("GuideClickJump(Clone)") != null);
+		// Issue 15, find 4: the lightning prompt's words sit under GuideFrame, as the jump prompt's do.
+		Assert.Equal("连点5下屏幕 = 解除闪电", Find("GuideClickJump(Clone)").transform.FindChild("GuideFrame/FrameFont").GetComponent<SpriteText>().Text);
 		Tap(g, "GuideFrame", 5);
 		Until(() => Application.loadedLevelName == "EndCount");
 	}
