@@ -349,6 +349,7 @@ public class CoverEvent : MonoBehaviour {
 			isPlayBtnOut = true;
   			modelType = 3;
   			ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
+  			return;
 		}
 		
 		if(StaticInfo.Profile != null)
@@ -582,9 +583,11 @@ public class CoverEvent : MonoBehaviour {
 	
   		// Only the day of the month (1–31) is stored, and it is written before quitting.
   		DateTime	curTime = System.DateTime.Now;
-  		// This requires a profile; unlike the other handlers, there is no null check here.
-  		StaticInfo.Profile.day = curTime.Day;
-  		FileOperation.SaveProfile();
+  		if(StaticInfo.Profile != null)
+  		{
+  			StaticInfo.Profile.day = curTime.Day;
+  			FileOperation.SaveProfile();
+  		}
   		
 		Application.Quit();
 		

@@ -94,7 +94,7 @@ public class RankInit : MonoBehaviour
 	public GameObject up;
 	public GameObject down;
 	
-	private List<RankModel> rankModelList;
+	private List<RankModel> rankModelList = new List<RankModel>();
 	
 	public GameObject rewardTip;
 	private GameObject curRewardTip;
@@ -122,7 +122,7 @@ public class RankInit : MonoBehaviour
 			}
 			rankModelList.Sort();
 		}
-		// Reads rankModelList even when Profile is null, where it was never assigned.
+		// With no profile the list stays empty.
 		curRankFrame=new GameObject[rankModelList.Count];
 		int playerGetNum=0;
 		

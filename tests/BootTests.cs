@@ -390,6 +390,18 @@ public class BootTests
 		Assert.Contains("TalkingDataGA.OnEnd:", TalkingDataGA.Events);
 	}
 
+	/// <summary>Issue 15, find 11: with no profile loaded there is no day to save, and Yes still quits.</summary>
+	[Fact]
+	public void ExitYesQuitsWithNoProfileLoaded()
+	{
+		TestGame g = NewGame();
+		ToCover(g);
+		StaticInfo.Profile = null;
+		g.Player.Tap("Exit");
+		g.Player.Tap("ExitYes");
+		Assert.True(Engine.QuitRequested);
+	}
+
 	/// <summary>Issue 11: the phone leaving and coming back, then the quit, reach billing through Purchase.</summary>
 	[Fact]
 	public void LeavingComingBackAndQuittingReachBillingInOrder()

@@ -100,6 +100,16 @@ public class MenuTests
 		Assert.Null(Find("RankingPrefabs"));
 	}
 
+	/// <summary>Issue 15, find 6: with no profile loaded the list is empty and the screen still works.</summary>
+	[Fact]
+	public void LeaderboardOpensEmptyWithNoProfileLoaded()
+	{
+		var g = Open(Ranking, p => StaticInfo.Profile = null);
+		Assert.Empty(Rows("Ranking_List"));
+		g.Player.Tap("Ranking_Return");
+		Assert.NotNull(Find("CarGaragePrefabs"));
+	}
+
 	[Fact]
 	public void EachTopThreeRewardIsPaidOnceAndSaved()
 	{
