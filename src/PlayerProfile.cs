@@ -52,9 +52,10 @@ public class PlayerProfile
 	public bool isRankSecondReward = true;
 	public bool isRankThirdlyReward = true;
 	
-	//每日奖励的日期 每日抽奖次数 退出游戏或领取回归奖励的日期
+	//抽奖次数重置的日期 每日抽奖次数 排行榜每日奖励的日期 退出游戏或领取回归奖励的日期
 	public int TomorrowDay = 0;
 	public int EveryDayRewardCount = 0;
+	public int RankDay = 0;
 	public int day = 0;
 	
 	//引导状态

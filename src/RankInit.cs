@@ -222,8 +222,9 @@ public class RankInit : MonoBehaviour
 		if(StaticInfo.Profile!=null)
 		{
 			// Compares day-of-month only; across a month change today is lifted by tomorrowDay so
-			// the difference stays positive, e.g. stored 30, today 2 gives day 2.
-			int tomorrowDay=StaticInfo.Profile.TomorrowDay;
+			// the difference stays positive, e.g. stored 30, today 2 gives day 2. The day is the
+			// leaderboard's own; the draw's TomorrowDay holds its next reset day.
+			int tomorrowDay=StaticInfo.Profile.RankDay;
 			DateTime dt=DateTime.Now;
 			int today=dt.Day;
 			int day=0;
@@ -244,7 +245,7 @@ public class RankInit : MonoBehaviour
 					StaticInfo.Profile.RankList[i].UpdateJourney();
 				}
 				isClickEveryDay=true;
-				StaticInfo.Profile.TomorrowDay=dt.Day;
+				StaticInfo.Profile.RankDay=dt.Day;
 				FileOperation.SaveProfile();
 			}
 		}

@@ -298,10 +298,10 @@ public class RewardInit : MonoBehaviour
         {
             System.DateTime time = System.DateTime.Now;
             // Only the day of the month is compared. Example: the last draw on the 7th stores 8;
-            // the next Update on day 8 or later resets. A stored 8 also resets on day 1 so a month
-            // change can still trigger it.
+            // the next Update on day 8 or later resets. A day before the 7th means the month has
+            // turned, which resets too.
             if (time.Day >= StaticInfo.Profile.TomorrowDay ||
-                (StaticInfo.Profile.TomorrowDay == 8 && time.Day == 1))
+                time.Day < StaticInfo.Profile.TomorrowDay - 1)
             {
                 StaticInfo.Profile.TomorrowDay = time.Day;
                 StaticInfo.Profile.TomorrowDay++;

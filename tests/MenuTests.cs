@@ -74,7 +74,7 @@ public class MenuTests
 	[Fact]
 	public void LeaderboardCopiesTheDistanceRanksByItWithHeadsAndLeadsToEndlessOrGarage()
 	{
-		var g = Open(Ranking, p => { p.playerDistance = 11000; p.TomorrowDay = DateTime.Now.Day; });
+		var g = Open(Ranking, p => { p.playerDistance = 11000; p.RankDay = DateTime.Now.Day; });
 		Transform[] rows = Rows("Ranking_List");
 		Assert.Equal(31, rows.Length);
 		int[] journeys = rows.Select(r => int.Parse(Text(r.gameObject, "JourneyFont"))).ToArray();
@@ -114,7 +114,7 @@ public class MenuTests
 	public void EachTopThreeRewardIsPaidOnceAndSaved()
 	{
 		// Third (between 11600 and 11200), second, first.
-		Open(Ranking, p => { p.playerDistance = 11400; p.TomorrowDay = DateTime.Now.Day; });
+		Open(Ranking, p => { p.playerDistance = 11400; p.RankDay = DateTime.Now.Day; });
 		Assert.Equal(2000, StaticInfo.Profile.Coins);
 		Assert.Equal("金币+2000", Text(Find("rewardTip(Clone)").transform.FindChild("Ranking_RewardTip").gameObject, "RewardFont"));
 		foreach (var step in new[] { Tuple.Create(11400, 2000), Tuple.Create(11800, 5000), Tuple.Create(12500, 10000) })
@@ -134,9 +134,9 @@ public class MenuTests
 	public void DailyRewardOncePerDayAndRivalsAdvanceWhenTheDayChanges()
 	{
 		int today = DateTime.Now.Day;
-		var g = Open(Ranking, p => { p.TomorrowDay = today == 1 ? 28 : today - 1; RankInit.isClickEveryDay = false; });
+		var g = Open(Ranking, p => { p.RankDay = today == 1 ? 28 : today - 1; RankInit.isClickEveryDay = false; });
 		PlayerProfile saved = Saved();
-		Assert.Equal(today, saved.TomorrowDay);
+		Assert.Equal(today, saved.RankDay);
 		Assert.Equal(12300, saved.RankList.First(r => r.Name == "Tom").Journey);
 		GameObject button = Find("Ranking_EveryDay");
 		Assert.False(Grey(button));

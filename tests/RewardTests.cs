@@ -274,6 +274,14 @@ public class RewardTests
 		Open(bought: true, coins: 0, count: 5);
 		Assert.Equal(5, RewardInit.curRewardCount);
 		Assert.Equal("抽奖需要1600金币", Text("rewardFont"));
+		// The leaderboard keeps its own day: a visit there leaves today's count.
+		UISkip.curScene = 8;
+		Application.LoadLevel("Cover");
+		Engine.Frames(3);
+		UISkip.curScene = 7;
+		Application.LoadLevel("Cover");
+		Engine.Frames(3);
+		Assert.Equal(5, RewardInit.curRewardCount);
 
 		Open(bought: true, coins: 0, count: 5, prepare: p => { p.TomorrowDay = DateTime.Now.Day; PlayerPrefs.SetInt("EverydayRewardCount", 5); });
 		Assert.Equal(0, RewardInit.curRewardCount);
@@ -291,6 +299,11 @@ public class RewardTests
 		Assert.Equal(0, RewardInit.curRewardCount);
 		Assert.Equal(0, Saved().EveryDayRewardCount);
 		Assert.Equal("抽奖免费", Text("rewardFont"));
+
+		// Issue 15, find 7: the last draw was on a later day of the month, so the month has turned.
+		Open(bought: true, coins: 0, count: 5, prepare: p => p.TomorrowDay = DateTime.Now.Day + 2);
+		Assert.Equal(0, RewardInit.curRewardCount);
+		Assert.Equal(DateTime.Now.Day + 1, Saved().TomorrowDay);
 	}
 
 	/// <summary>The guided first draw up to the activation: the free draw on the guide's six of each
