@@ -77,8 +77,8 @@ public class EveryMarketing : MonoBehaviour
                 isCreateMarketing = true;
             }
         }
-        // The request stays set until EZMarketingNo clears it, but the curMarketingTip check stops
-        // a second copy from being made.
+        // The request stays set until an answer clears it, but the curMarketingTip check stops a
+        // second copy from being made.
         if (isCreateMarketing)
         {
             CreateMarketingTip();
@@ -88,8 +88,8 @@ public class EveryMarketing : MonoBehaviour
     {
         if (curMarketingTip == null)
         {
-                    // Integer Random.Range excludes the upper bound.
-                    everyMarketId = Random.Range(0, 2);
+                    // Integer Random.Range excludes the upper bound, so 3 gives all three offers.
+                    everyMarketId = Random.Range(0, 3);
 
                     curMarketingTip = (GameObject)GameObject.Instantiate(marketingTip);
                     curMarketingTip.transform.parent = parent.transform;
@@ -222,6 +222,7 @@ public class EveryMarketing : MonoBehaviour
                     Destroy(curMarketingTip);
                     curMarketingTip = null;
                 }
+                isCreateMarketing = false;
                 //TalkingData统计：
                 if (Application.platform == RuntimePlatform.Android)
                 {

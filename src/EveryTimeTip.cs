@@ -171,8 +171,9 @@ public class EveryTimeTip : MonoBehaviour
     void EZChallengeYes()
     {
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
-        // Ends as the index of the first locked map, or stays 0 when none is locked.
-        int maxUnLockMapId = 0;
+        // Ends as the index of the first locked map, or stays the number of maps when none is
+        // locked.
+        int maxUnLockMapId = SelectMapInit.isLock.Length;
         for (int k = 0; k < SelectMapInit.isLock.Length; k++)
         {
             if (SelectMapInit.isLock[k])
@@ -219,6 +220,7 @@ public class EveryTimeTip : MonoBehaviour
             Destroy(curChallengeTip);
             curChallengeTip = null;
         }
+        isCreateChallengeTip = false;
         //TalkingData统计：
         if (Application.platform == RuntimePlatform.Android)
         {

@@ -181,7 +181,7 @@ public class MenuTests
 		Assert.True(Engine.RunUntil(() => Find("marketingTip(Clone)") != null, 60 * 7));
 		GameObject frame = Find("MarketingFrame");
 		int id = EveryMarketing.everyMarketId;
-		Assert.Equal(new[] { "极速飞行", "甄选白富美" }[id], Text(Find("marketingTip(Clone)").transform.GetChild(0).gameObject, "MarketingFont"));
+		Assert.Equal(new[] { "极速飞行", "甄选白富美", "尊贵礼包" }[id], Text(Find("marketingTip(Clone)").transform.GetChild(0).gameObject, "MarketingFont"));
 		Assert.Equal(3 + id, frame.transform.Cast<Transform>().Count(t => t.name == "MarketingStar(Clone)"));
 		g.Player.Tap("MarketingExit");
 		Assert.Null(Find("marketingTip(Clone)"));
@@ -219,6 +219,19 @@ public class MenuTests
 		Assert.NotNull(Find("SelectPlayerPrefabs"));
 		Assert.Null(Find("CarGaragePrefabs"));
 		Assert.Null(Find("challengeTip(Clone)"));
+
+		// Issue 15, find 12: with every map open, any of them may be picked.
+		SelectMapInit.isLock = new[] { false, false, false };
+		var maps = new HashSet<int>();
+		for (int i = 0; i < 6; i++)
+		{
+			Reopen(Garage);
+			g.Player.Execute("key A");
+			g.Player.Tap("ChallengeYes");
+			maps.Add(SelectMapInit.mapTypeId);
+		}
+		SelectMapInit.isLock = new[] { false, true, true };
+		Assert.Equal(3, maps.Count);
 	}
 
 	[Fact]
@@ -226,8 +239,14 @@ public class MenuTests
 	{
 		var g = OpenGarage(true);
 		Assert.True(Engine.RunUntil(() => Find("marketingTip(Clone)") != null, 60 * 7));
+		// Declined (and made again by key B) until the Emily offer (id 1) shows.
+		for (int i = 0; i < 10 && EveryMarketing.everyMarketId != 1; i++)
+		{
+			g.Player.Tap("MarketingExit");
+			g.Player.Execute("key B");
+		}
 		int id = EveryMarketing.everyMarketId;
-		// The Emily offer (id 1); its accept button is the one named MarketingNo.
+		// Its accept button is the one named MarketingNo.
 		g.Player.Tap("MarketingNo");
 		Engine.Frame();
 		Assert.Null(Find("CarGaragePrefabs"));
