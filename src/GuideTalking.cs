@@ -11,7 +11,7 @@ public class GuideTalking : MonoBehaviour {
 	public float destroyTime;
 	
 	private float curTime;
-	private bool isTemp;
+	private bool isTemp=true;
 	
 	void Start () {
 		switch(count){
@@ -50,10 +50,11 @@ public class GuideTalking : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The fail events fire only once isTemp is true and destroyTime has elapsed.
+		// The fail event fires once, when destroyTime has elapsed with the prompt still shown.
 		if(isTemp){
 			curTime += Time.deltaTime;
 			if(curTime >= destroyTime){
+				isTemp=false;
 				switch(count){
 					case 0:
 					    if(!StaticInfo.Profile.isBuyGame && StaticInfo.SelectedLevelIndex == 97){

@@ -501,6 +501,7 @@ public class RaceTests : IDisposable
 	public void TheFirstLevelIsTheTutorialWithItsStoryThenItsPrompts()
 	{
 		TestGame g = Race("0 0");
+		TalkingDataGA.Events.Clear();
 		Assert.Contains("text font: 点击屏幕进行跳跃，滑动手指向前加速", g.Output);
 		Assert.Equal(new object[] { "SC1", 97, 0 }, new object[] { Application.loadedLevelName, StaticInfo.SelectedLevelIndex, SelectPlayerInit.curPlayerCar });
 		Assert.True(StaticInfo.IsGamePause);
@@ -520,10 +521,24 @@ public class RaceTests : IDisposable
 		Assert.Equal(1f, Time.timeScale);
 		Engine.Frames(3);
 		Assert.True(CarY() > y);
+		Assert.DoesNotContain(TalkingDataGA.Events, e => e.StartsWith("TDGAMission.OnFailed"));
 
 		StaticInfo.Profile.curPlayerId = 2;
 		SelectLevelInit.LoadLevel(1, 3);
 		Assert.Equal(new object[] { 19, "SC2", 2 }, new object[] { StaticInfo.SelectedLevelIndex, StaticInfo.SelectSC, SelectPlayerInit.curPlayerCar });
+	}
+
+	/// <summary>Issue 15, find 5: a tutorial step not acted on within its time is logged as failed, once.</summary>
+	[Fact]
+	public void ATutorialPromptLeftAloneLogsItsStepFailedOnce()
+	{
+		TestGame g = Race("0 0");
+		Tap(g, "StoryButton", 3);
+		Until(() => Find("GuideClickJump(Clone)") != null);
+		TalkingDataGA.Events.Clear();
+		// Five seconds of play at half speed.
+		Seconds(10.1f);
+		Assert.Single(TalkingDataGA.Events, e => e == "TDGAMission.OnFailed: 新手教程跳跃1 没有操作");
 	}
 
 	[Fact]

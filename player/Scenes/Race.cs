@@ -193,6 +193,9 @@ public static partial class Scenes
 		guide.guideSpeedUp2 = RacePrompt("GuideSpeedUp2", typeof(GuideTalking));
 		guide.guideClickRocket = RacePrompt("GuideClickRocket", typeof(GuideTalking), typeof(GuideObjDestroy));
 		guide.guideClickRocket.GetComponent<GuideObjDestroy>().destroyTime = 5f;
+		// A talking step not acted on within 5 s of play is logged as failed.
+		foreach (GameObject talking in new[] { guide.guideClickJump, guide.guideClickJump2, guide.guideSpeedUp, guide.guideSpeedUp2, guide.guideClickRocket })
+			talking.GetComponent<GuideTalking>().destroyTime = 5f;
 		guide.guideClickFly = RacePrompt("GuideClickFly");
 		guide.guideClickShop = RacePrompt("GuideClickShop");
 		guide.guideClickShop.transform.FindChild("Btn_Shop").gameObject.AddComponent<UIBtnChangePanel>();
