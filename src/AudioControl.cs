@@ -100,7 +100,8 @@ public class AudioControl : MonoBehaviour {
         {
             if (Players.ContainsKey(key))
             {
-                Players[key].Play(t);
+                if(StaticInfo.Profile.isPlaySound)
+                    Players[key].Play(t);
             }
         }
     }

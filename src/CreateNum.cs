@@ -151,13 +151,12 @@ public class CreateNum
 
             int tempPosId = tempId - 1 - i;
 
-            // Everything shifts left by half a spacing. For 42 with numDistance 1, "4" lands at
-            // x-0.5 and "2" at x+0.5, centred on pos for two digits only; three digits still lean
-            // right.
+            // Everything shifts left by half the row's width. For 42 with numDistance 1, "4" lands
+            // at x-0.5 and "2" at x+0.5, centred on pos.
             if (isCentre && isTen)
             {
                 //左右居中
-                numObj[i].transform.position = pos + new Vector3(tempPosId * numDistance - numDistance / 2, 0, 0);
+                numObj[i].transform.position = pos + new Vector3(tempPosId * numDistance - (tempId - 1) * numDistance / 2, 0, 0);
             }
             else
             {
@@ -276,7 +275,7 @@ public class CreateNum
             if (isCentre && isTen)
             {
                 //左右居中
-                numObj[i].transform.position = pos + new Vector3(tempPosId * numDistance - numDistance / 2, 0, 0);
+                numObj[i].transform.position = pos + new Vector3(tempPosId * numDistance - (tempId - 1) * numDistance / 2, 0, 0);
             }
             else
             {

@@ -16,8 +16,8 @@ public class EndFailLogic : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The int Random.Range excludes its max, so only 0 or 1 is ever returned.
-		marketingPropsID = Random.Range(0, 2);
+		// The int Random.Range excludes its max, so 3 picks one of the three promotions.
+		marketingPropsID = Random.Range(0, 3);
 		Vector3 arrowsPos = failArrows.transform.position;
 		switch (marketingPropsID) {
 		case 0:

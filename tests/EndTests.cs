@@ -514,8 +514,9 @@ public class EndTests
 			EndFailLogic fail = UnityEngine.Object.FindObjectOfType<EndFailLogic>();
 			Transform arrow = fail.failArrows.transform;
 			string tip = fail.failTip.Text;
-			Assert.Equal(tip == "亲，深红跑车现在5折优惠！赶快抢购！" ? -6f : 6f, arrow.position.x);
-			Assert.Contains(tip, new[] { "亲，深红跑车现在5折优惠！赶快抢购！", "使用火箭喷射器可以帮助您通关游戏！" });
+			string[] tips = { "亲，深红跑车现在5折优惠！赶快抢购！", "使用火箭喷射器可以帮助您通关游戏！", "立刻获得无敌护盾，无视障碍免疫闪电！" };
+			Assert.Contains(tip, tips);
+			Assert.Equal(new[] { -6f, 6f, 10f }[System.Array.IndexOf(tips, tip)], arrow.position.x);
 			float top = arrow.position.y, low = top;
 			for (int i = 0; i < 200; i++)
 			{
