@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the saved profile, the game state, and the boot (logo, loading, cover).</summary>
+/// <summary>The saved profile, the game state, and the boot (logo, loading, cover).</summary>
 public class BootTests
 {
 	/// <summary>A fresh game, with the boot's static state as at a new start.</summary>
@@ -390,7 +390,7 @@ public class BootTests
 		Assert.Contains("TalkingDataGA.OnEnd:", TalkingDataGA.Events);
 	}
 
-	/// <summary>Issue 15, find 11: with no profile loaded there is no day to save, and Yes still quits.</summary>
+	/// <summary>With no profile loaded there is no day to save, and Yes still quits.</summary>
 	[Fact]
 	public void ExitYesQuitsWithNoProfileLoaded()
 	{
@@ -402,7 +402,7 @@ public class BootTests
 		Assert.True(Engine.QuitRequested);
 	}
 
-	/// <summary>Issue 11: the phone leaving and coming back, then the quit, reach billing through Purchase.</summary>
+	/// <summary>The phone leaving and coming back, then the quit, reach billing through Purchase.</summary>
 	[Fact]
 	public void LeavingComingBackAndQuittingReachBillingInOrder()
 	{

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the results screen (EndInit, EndEvent, EndGuide, EndFailLogic) in the player's
+/// <summary>The results screen (EndInit, EndEvent, EndGuide, EndFailLogic) in the player's
 /// EndCount scene, after a prepared run or a real race.</summary>
 public class EndTests
 {

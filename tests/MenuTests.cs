@@ -100,7 +100,7 @@ public class MenuTests
 		Assert.Null(Find("RankingPrefabs"));
 	}
 
-	/// <summary>Issue 15, find 6: with no profile loaded the list is empty and the screen still works.</summary>
+	/// <summary>With no profile loaded the list is empty and the screen still works.</summary>
 	[Fact]
 	public void LeaderboardOpensEmptyWithNoProfileLoaded()
 	{
@@ -220,7 +220,7 @@ public class MenuTests
 		Assert.Null(Find("CarGaragePrefabs"));
 		Assert.Null(Find("challengeTip(Clone)"));
 
-		// Issue 15, find 12: with every map open, any of them may be picked.
+		// With every map open, any of them may be picked.
 		SelectMapInit.isLock = new[] { false, false, false };
 		var maps = new HashSet<int>();
 		for (int i = 0; i < 6; i++)

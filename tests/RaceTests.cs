@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the race scenes, driven from the player as the level-select screen would start them.</summary>
+/// <summary>The race scenes, driven from the player as the level-select screen would start them.</summary>
 public class RaceTests : IDisposable
 {
 	readonly int modelType = CoverEvent.modelType;
@@ -91,7 +91,7 @@ public class RaceTests : IDisposable
 		Assert.Equal(180f, rb.RoadList.Last().transform.position.x);
 	}
 
-	/// <summary>Issue 15, find 8: a fixed level of three roads.</summary>
+	/// <summary>A fixed level of three roads.</summary>
 	[Fact]
 	public void ThreeRoadLevelLaysThemAllAndItsTrapCollapses()
 	{
@@ -162,7 +162,7 @@ public class RaceTests : IDisposable
 		Assert.True(feng.transform.position.x < CarX());
 	}
 
-	/// <summary>Issue 15, find 15: a random level with no road that may follow the straights over the limit.</summary>
+	/// <summary>A random level with no road that may follow the straights over the limit.</summary>
 	[Fact]
 	public void RandomLevelWithOnlyStraightsGoesOnPastTheStraightLimit()
 	{
@@ -452,7 +452,7 @@ public class RaceTests : IDisposable
 		Assert.NotNull(Find("GamingPanel"));
 	}
 
-	/// <summary>Issue 10: the in-race magnet is refused for the tutorial car, then opens and saved, and widens
+	/// <summary>The in-race magnet is refused for the tutorial car, then opens and saved, and widens
 	/// the pickup reach.</summary>
 	[Fact]
 	public void InRaceMagnetIsRefusedForTheTutorialCarThenWidensThePickupReach()
@@ -495,7 +495,7 @@ public class RaceTests : IDisposable
 
 	// ---- Tutorial prompts ----
 
-	/// <summary>Issue 10: map 0's first level is tutorial 97 with story 1, then its prompts; any other level but
+	/// <summary>Map 0's first level is tutorial 97 with story 1, then its prompts; any other level but
 	/// the second (98, below) gives car 0 way to the profile's car.</summary>
 	[Fact]
 	public void TheFirstLevelIsTheTutorialWithItsStoryThenItsPrompts()
@@ -528,7 +528,7 @@ public class RaceTests : IDisposable
 		Assert.Equal(new object[] { 19, "SC2", 2 }, new object[] { StaticInfo.SelectedLevelIndex, StaticInfo.SelectSC, SelectPlayerInit.curPlayerCar });
 	}
 
-	/// <summary>Issue 15, find 5: a tutorial step not acted on within its time is logged as failed, once.</summary>
+	/// <summary>A tutorial step not acted on within its time is logged as failed, once.</summary>
 	[Fact]
 	public void ATutorialPromptLeftAloneLogsItsStepFailedOnce()
 	{
@@ -594,14 +594,14 @@ public class RaceTests : IDisposable
 		Assert.Equal(0, StaticInfo.Profile.FlyEjectorCount);
 		Assert.Null(Find("GuideClickFly(Clone)"));
 
-		// Issue 15, find 16: a warning takes the prompts' slot as the others do.
+		// A warning takes the prompts' slot as the others do.
 		guide.CreateClickFly();
 		guide.CreateClickDangerous("");
 		Engine.Frame();
 		Assert.Null(Find("GuideClickFly(Clone)"));
 	}
 
-	/// <summary>Issue 10: level 98's rocket prompt pauses until tapped; the later prompts then run on to the
+	/// <summary>Level 98's rocket prompt pauses until tapped; the later prompts then run on to the
 	/// lightning, the finish and the results.</summary>
 	[Fact]
 	public void RocketPromptOfLevelOnePausesUntilTappedAndTheTutorialRunsOnToTheResults()
@@ -628,7 +628,7 @@ public class RaceTests : IDisposable
 		Tap(g, "Btn_fly");
 		Assert.False(StaticInfo.IsGamePause);
 		Until(() => Find("GuideClickJump(Clone)") != null);
-		// Issue 15, find 4: the lightning prompt's words sit under GuideFrame, as the jump prompt's do.
+		// The lightning prompt's words sit under GuideFrame, as the jump prompt's do.
 		Assert.Equal("连点5下屏幕 = 解除闪电", Find("GuideClickJump(Clone)").transform.FindChild("GuideFrame/FrameFont").GetComponent<SpriteText>().Text);
 		Tap(g, "GuideFrame", 5);
 		Until(() => Application.loadedLevelName == "EndCount");
@@ -660,7 +660,7 @@ public class RaceTests : IDisposable
 		Assert.True(StaticInfo.CurrentDistance > 5);
 	}
 
-	/// <summary>Issue 15, find 10: a tap starts the next step's time afresh, and a tap that lands with the
+	/// <summary>A tap starts the next step's time afresh, and a tap that lands with the
 	/// step's own move on still closes the story.</summary>
 	[Fact]
 	public void ATapRestartsTheStepTimeAndTwoMovesAtOnceStillCloseTheStory()

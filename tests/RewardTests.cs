@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the treasure draw (RewardInit, RewardEvent, SlotMachineAni, RewardLight,
+/// <summary>The treasure draw (RewardInit, RewardEvent, SlotMachineAni, RewardLight,
 /// JFDEffectShow) on the Cover scene's screen 7.</summary>
 public class RewardTests
 {
@@ -300,7 +300,7 @@ public class RewardTests
 		Assert.Equal(0, Saved().EveryDayRewardCount);
 		Assert.Equal("抽奖免费", Text("rewardFont"));
 
-		// Issue 15, find 7: the last draw was on a later day of the month, so the month has turned.
+		// The last draw was on a later day of the month, so the month has turned.
 		Open(bought: true, coins: 0, count: 5, prepare: p => p.TomorrowDay = DateTime.Now.Day + 2);
 		Assert.Equal(0, RewardInit.curRewardCount);
 		Assert.Equal(DateTime.Now.Day + 1, Saved().TomorrowDay);

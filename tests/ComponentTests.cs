@@ -5,15 +5,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Takes the gesture messages TBTap and TBLongPress send.</summary>
-public class EngineJobsReceiver : MonoBehaviour
+public class GestureReceiver : MonoBehaviour
 {
 	public List<string> Got = new List<string>();
 	void OnTap() { Got.Add("OnTap"); }
 	void OnLongPress() { Got.Add("OnLongPress"); }
 }
 
-/// <summary>Issue 2 part 7: the small jobs of the first commit's scripts.</summary>
-public class EngineJobsTests
+/// <summary>The small components: audio control, numbers, mission texts, gestures and the finger follower.</summary>
+public class ComponentTests
 {
 	static AudioControl NewControl()
 	{
@@ -166,7 +166,7 @@ public class EngineJobsTests
 	public void TBTapRefusesWrongCountThenRaisesEventAndSendsMessageToTarget()
 	{
 		new TestGame();
-		var target = new GameObject("Target").AddComponent<EngineJobsReceiver>();
+		var target = new GameObject("Target").AddComponent<GestureReceiver>();
 		var tap = new GameObject("Tap").AddComponent<TBTap>();
 		tap.tapCount = 2;
 		tap.message.target = target.gameObject;
@@ -186,7 +186,7 @@ public class EngineJobsTests
 	{
 		new TestGame();
 		var go = new GameObject("Press");
-		var rx = go.AddComponent<EngineJobsReceiver>();
+		var rx = go.AddComponent<GestureReceiver>();
 		var press = go.AddComponent<TBLongPress>();
 		TBLongPress seen = null;
 		press.OnLongPress += p => seen = p;
