@@ -30,7 +30,7 @@ public class RewardEvent : MonoBehaviour {
     //背景音乐控制脚本
     public AudioControlUI ac;
    //檫除声音间隔
-    private float TTtime = 0.0f;
+    private float rollSoundTime = 0.0f;
     //加速度计时值
     private float accelerationTime = 0.0f;
     //是否开始计算加速度时间
@@ -65,7 +65,7 @@ public class RewardEvent : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.A))
         {
             BeginSlotMachineRoll();
-            TTtime = 0.5f;
+            rollSoundTime = 0.5f;
         }
         if (Input.GetKeyDown(KeyCode.B))
         {
@@ -96,7 +96,7 @@ public class RewardEvent : MonoBehaviour {
             if (accelerationVec.x >= 0.1f)
             {
                 BeginSlotMachineRoll();
-                TTtime = 0.5f;
+                rollSoundTime = 0.5f;
             }
             if (accelerationTime > 0.5f)
             {
@@ -111,11 +111,11 @@ public class RewardEvent : MonoBehaviour {
         {
             if (slotMachineAni3.isBeginRoll)
             {
-                TTtime += Time.deltaTime;
-                if (TTtime >= 0.5f)
+                rollSoundTime += Time.deltaTime;
+                if (rollSoundTime >= 0.5f)
                 {
                     ac.GetSource("Eff3").PlayOneShot(init.audioClips[0]);
-                    TTtime = 0;
+                    rollSoundTime = 0;
                 }
             }
             if (!slotMachineAni1.isBeginRoll && !slotMachineAni2.isBeginRoll && !slotMachineAni3.isBeginRoll && !isGemMove)
@@ -288,10 +288,10 @@ public class RewardEvent : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         LeavePrefabs leavePre = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
         Destroy(leavePre.curPrefabs);
-        GameObject curCarSelectPre = (GameObject)Instantiate(leavePre.carGaragePrefabs);
-        curCarSelectPre.name = "CarGaragePrefabs";
-        leavePre.curPrefabs = curCarSelectPre;
-        leavePre.UIFixer(curCarSelectPre);
+        GameObject curCarGaragePre = (GameObject)Instantiate(leavePre.carGaragePrefabs);
+        curCarGaragePre.name = "CarGaragePrefabs";
+        leavePre.curPrefabs = curCarGaragePre;
+        leavePre.UIFixer(curCarGaragePre);
         //声效
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
     }
@@ -688,12 +688,12 @@ public class RewardEvent : MonoBehaviour {
         {
             curExitGame = (GameObject)(Instantiate(exitGame));
             curExitGame.transform.position = new Vector3(0, 0, -10);
-            UIButton buyTipYes = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
-            buyTipYes.scriptWithMethodToInvoke = this;
-            buyTipYes.methodToInvoke = "EZExitYes";
-            UIButton buyTipNo = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
-            buyTipNo.scriptWithMethodToInvoke = this;
-            buyTipNo.methodToInvoke = "EZExitNo";
+            UIButton exitYes = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
+            exitYes.scriptWithMethodToInvoke = this;
+            exitYes.methodToInvoke = "EZExitYes";
+            UIButton exitNo = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
+            exitNo.scriptWithMethodToInvoke = this;
+            exitNo.methodToInvoke = "EZExitNo";
             init.LHJCamera.SetActiveRecursively(false);
         }
     }

@@ -17,8 +17,7 @@ public class RewardLight : MonoBehaviour
     {
         // Needs an object named RewardEvent in the scene with a RewardEvent component, or Update
         // fails on every frame.
-        GameObject rewardEventObj = GameObject.Find("RewardEvent");
-        rewardEvent = rewardEventObj.GetComponent<RewardEvent>();
+        rewardEvent = GameObject.Find("RewardEvent").GetComponent<RewardEvent>();
     }
     // Update is called once per frame
     void Update()

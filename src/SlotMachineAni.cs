@@ -32,7 +32,7 @@ public class SlotMachineAni : MonoBehaviour
     public bool oneselfStop;
     //上一个
     public SlotMachineAni sma;
-    private float tempValuo;
+    private float wrapRemainder;
     void Start()
     {
         moveGems = new GameObject[gems.Length];
@@ -92,9 +92,9 @@ public class SlotMachineAni : MonoBehaviour
                 // the 50-unit spacing. Example: -53 gives a remainder of -3, so it moves to 247.
                 if (moveGems[i].transform.position.y <= -50)
                 {
-                    tempValuo = moveGems[i].transform.position.y % 50;
+                    wrapRemainder = moveGems[i].transform.position.y % 50;
                     Vector3 temp = moveGems[i].transform.position;
-                    moveGems[i].transform.position = new Vector3(temp.x, 250f + tempValuo, temp.z);
+                    moveGems[i].transform.position = new Vector3(temp.x, 250f + wrapRemainder, temp.z);
                 }
             }
         }
@@ -108,9 +108,9 @@ public class SlotMachineAni : MonoBehaviour
                 moveGems[i].transform.Translate(-Vector3.up * speed);
                 if (moveGems[i].transform.position.y <= -50)
                 {
-                    tempValuo = moveGems[i].transform.position.y % 50;
+                    wrapRemainder = moveGems[i].transform.position.y % 50;
                     Vector3 temp = moveGems[i].transform.position;
-                    moveGems[i].transform.position = new Vector3(temp.x, 250f + tempValuo, temp.z);
+                    moveGems[i].transform.position = new Vector3(temp.x, 250f + wrapRemainder, temp.z);
                 }
             }
             if (oneselfId == 1)
