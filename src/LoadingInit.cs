@@ -40,7 +40,7 @@ public class LoadingInit : MonoBehaviour
 				SelectLevelInit.levelStar=StaticInfo.Profile.StarCount;
 				
 				//设置屏幕常亮
-				Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+				Screen.sleepTimeout=SleepTimeout.NeverSleep;
 				//解开关卡
 				SelectMapInit.OpenMapLock();
 				//初始化随机数
@@ -83,8 +83,8 @@ public class LoadingInit : MonoBehaviour
 		
 		if(StaticInfo.isEnglishEdition){
 			//创建提示字体
-			int selectSC=Random.Range(0,19);
-			switch (selectSC) {
+			int tipIndex=Random.Range(0,19);
+			switch (tipIndex) {
                 case 0:
 					font.Text="Tap the screen to jump, slide to right to step the gas";
 					break;

@@ -45,7 +45,7 @@ public class RMBInit : MonoBehaviour {
 	/// <summary>
 	/// Indexed by frame prefab number, not by loop index, so Order4's 8 reads entry 8 (150000).
 	/// </summary>
-	private int[] tempBuyMoney = new int[]{1500,5000,9999,99998,1200,50000,40000,50000,150000,9999,9999,9999,100000};
+	private int[] buyMoney = new int[]{1500,5000,9999,99998,1200,50000,40000,50000,150000,9999,9999,9999,100000};
 
 	private bool isBuyLevelMaxLady;
 	private bool isBuyLevelMaxBoss;
@@ -112,11 +112,11 @@ public class RMBInit : MonoBehaviour {
             {
                 if (StaticInfo.isEnglishEdition)
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order1[i]) + "EN"));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order1[i] + "EN"));
                 }
                 else
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order1[i]).ToString()));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order1[i].ToString()));
                 }
                 moneyTemp = frameTemp.transform.FindChild("Money").GetComponent<SpriteText>();
                 // Price text stays empty in the logo and English builds.
@@ -126,18 +126,18 @@ public class RMBInit : MonoBehaviour {
                 }
                 else
                 {
-                    moneyTemp.Text = "$" + tempBuyMoney[Order1[i]];
+                    moneyTemp.Text = "$" + buyMoney[Order1[i]];
                 }
             }
             else if (typeOrder == 2)
             {
                 if (StaticInfo.isEnglishEdition)
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order2[i]) + "EN"));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order2[i] + "EN"));
                 }
                 else
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order2[i]).ToString()));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order2[i].ToString()));
                 }
                 isGril = true;
                 moneyTemp = frameTemp.transform.FindChild("Money").GetComponent<SpriteText>();
@@ -147,18 +147,18 @@ public class RMBInit : MonoBehaviour {
                 }
                 else
                 {
-                    moneyTemp.Text = "$" + tempBuyMoney[Order2[i]];
+                    moneyTemp.Text = "$" + buyMoney[Order2[i]];
                 }
             }
             else if (typeOrder == 3)
             {
                 if (StaticInfo.isEnglishEdition)
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order3[i]) + "EN"));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order3[i] + "EN"));
                 }
                 else
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order3[i]).ToString()));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order3[i].ToString()));
                 }
                 isBoss = true;
                 moneyTemp = frameTemp.transform.FindChild("Money").GetComponent<SpriteText>();
@@ -168,18 +168,18 @@ public class RMBInit : MonoBehaviour {
                 }
                 else
                 {
-                    moneyTemp.Text = "$" + tempBuyMoney[Order3[i]];
+                    moneyTemp.Text = "$" + buyMoney[Order3[i]];
                 }
             }
             else if (typeOrder == 4)
             {
                 if (StaticInfo.isEnglishEdition)
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order4[i]) + "EN"));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order4[i] + "EN"));
                 }
                 else
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)Order4[i]).ToString()));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order4[i].ToString()));
                 }
                 isGift = true;
                 moneyTemp = frameTemp.transform.FindChild("Money").GetComponent<SpriteText>();
@@ -189,18 +189,18 @@ public class RMBInit : MonoBehaviour {
                 }
                 else
                 {
-                    moneyTemp.Text = "$" + tempBuyMoney[Order4[i]];
+                    moneyTemp.Text = "$" + buyMoney[Order4[i]];
                 }
             }
             else
             {
                 if (StaticInfo.isEnglishEdition)
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)i) + "EN"));
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + i + "EN"));
                 }
                 else
                 {
-                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + ((int)i).ToString()));  
+                    frameTemp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + i.ToString()));  
                 }
                 moneyTemp = frameTemp.transform.FindChild("Money").GetComponent<SpriteText>();
                 if (StaticInfo.isInLogo || StaticInfo.isEnglishEdition)
@@ -209,7 +209,7 @@ public class RMBInit : MonoBehaviour {
                 }
                 else
                 {
-                    moneyTemp.Text = "$" + tempBuyMoney[i];
+                    moneyTemp.Text = "$" + buyMoney[i];
                 }
             }
 			// Guide flags are cleared once used, so the finger appears only on the first shop
@@ -278,10 +278,10 @@ public class RMBInit : MonoBehaviour {
 			curFinger=(GameObject)Instantiate(finger);
 			curFinger.transform.position=parent.transform.position+pos;
 			curFinger.transform.parent=parent.transform;
-			GameObject tempBtn=parent.transform.FindChild("RMB_Buy").gameObject;
-			Vector3 v3=tempBtn.transform.position;
+			GameObject buyBtn=parent.transform.FindChild("RMB_Buy").gameObject;
+			Vector3 v3=buyBtn.transform.position;
 			v3.z=13f;
-			tempBtn.transform.position=v3;
+			buyBtn.transform.position=v3;
 		}
 	}
 	void Update () {
@@ -308,8 +308,8 @@ public class RMBInit : MonoBehaviour {
         curBuyTipFrame.transform.parent = parent.transform;
         Transform curTipFrame = curBuyTipFrame.transform.GetChild(0);
 
-        SpriteText buyTip = curTipFrame.FindChild("BuyTipLanguage").GetComponent<SpriteText>();
-        buyTip.Text = buyTwoTip[id];
+        SpriteText buyTipFont = curTipFrame.FindChild("BuyTipLanguage").GetComponent<SpriteText>();
+        buyTipFont.Text = buyTwoTip[id];
 
         UIButton buyYes = curTipFrame.FindChild("BuyYes").GetComponent<UIButton>();
         buyYes.scriptWithMethodToInvoke = rmbEvent;

@@ -36,7 +36,7 @@ public class RankEvent:MonoBehaviour
     }
 	private void EZReturn()
 	{
-        LeavePrefabs lp = (LeavePrefabs)GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+        LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
         Destroy(lp.curPrefabs);
         GameObject obj = (GameObject)Instantiate(lp.carGaragePrefabs);
         obj.name = "CarGaragePrefabs";
@@ -57,7 +57,7 @@ public class RankEvent:MonoBehaviour
 	private void EZInEndless()
 	{
 		CoverEvent.modelType=2;
-		LeavePrefabs lp = (LeavePrefabs)GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
 		Destroy(lp.curPrefabs);
 		GameObject obj=(GameObject)Instantiate(lp.selectMapPrefabs);
 		obj.name="SelectMapPrefabs";
@@ -221,20 +221,20 @@ public class RankInit : MonoBehaviour
 	{
 		if(StaticInfo.Profile!=null)
 		{
-			// Compares day-of-month only; across a month change today is lifted by tomorrowDay so
+			// Compares day-of-month only; across a month change today is lifted by rankDay so
 			// the difference stays positive, e.g. stored 30, today 2 gives day 2. The day is the
 			// leaderboard's own; the draw's TomorrowDay holds its next reset day.
-			int tomorrowDay=StaticInfo.Profile.RankDay;
+			int rankDay=StaticInfo.Profile.RankDay;
 			DateTime dt=DateTime.Now;
 			int today=dt.Day;
 			int day=0;
-			if(tomorrowDay>today)
+			if(rankDay>today)
 			{
-				today=today+tomorrowDay;
-				day=today-tomorrowDay;
+				today=today+rankDay;
+				day=today-rankDay;
 			}
 			else{
-				day=today-tomorrowDay;
+				day=today-rankDay;
 			}
 			if(day >= 1)
 			{
@@ -261,7 +261,7 @@ public class RankInit : MonoBehaviour
 			SpriteText ss=co.transform.FindChild("RewardFont").GetComponent<SpriteText>();
 			co.transform.FindChild("Ranking_Gem").gameObject.SetActiveRecursively(false);
 			ss.Text="金币+"+money.ToString();
-			UIButton ui=(UIButton)curRewardTip.GetComponent<UIButton>();
+			UIButton ui=curRewardTip.GetComponent<UIButton>();
 			ui.scriptWithMethodToInvoke=rankEvent;
 			ui.methodToInvoke="EZRewardTip";
 		}
@@ -278,7 +278,7 @@ public class RankInit : MonoBehaviour
 		GameObject co=curRewardTip.transform.FindChild("Ranking_RewardTip").gameObject;
 		SpriteText ss=co.transform.FindChild("RewardFont").GetComponent<SpriteText>();
 		
-		UIButton ui=(UIButton)curRewardTip.GetComponent<UIButton>();
+		UIButton ui=curRewardTip.GetComponent<UIButton>();
 		ui.scriptWithMethodToInvoke=re;
 		ui.methodToInvoke="EZRewardTip";
 		int rand=UnityEngine.Random.Range(0,4);

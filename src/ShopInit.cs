@@ -55,10 +55,10 @@ public class ShopInit : MonoBehaviour {
             // Create a strip
             if (StaticInfo.isEnglishEdition)
             {
-                item = (UIListItem)list.CreateItem(fraemEN);
+                item = list.CreateItem(fraemEN);
             }
             else {
-                item = (UIListItem)list.CreateItem(frame);
+                item = list.CreateItem(frame);
             }
             item.scriptWithMethodToInvoke = shopEvent;
             // EZ GUI calls the method by name, so ShopEvent needs EZClick0, EZClick1 and so on,
@@ -79,13 +79,13 @@ public class ShopInit : MonoBehaviour {
             }
 
             // Add text to the strip
-            SpriteText t = (SpriteText)item.gameObject.transform.FindChild("BuyMoneyFont").GetComponent<SpriteText>();
-            t.Text = buyMoney[i].ToString();
-            SpriteText tt = (SpriteText)item.gameObject.transform.FindChild("BuyTipFont").GetComponent<SpriteText>();
+            SpriteText moneyFont = item.gameObject.transform.FindChild("BuyMoneyFont").GetComponent<SpriteText>();
+            moneyFont.Text = buyMoney[i].ToString();
+            SpriteText tipFont = item.gameObject.transform.FindChild("BuyTipFont").GetComponent<SpriteText>();
             if(StaticInfo.isEnglishEdition){
-                tt.SetCharacterSize(2f);
+                tipFont.SetCharacterSize(2f);
             }
-            tt.Text = buyTip[i];
+            tipFont.Text = buyTip[i];
 
             curBuyBtn[i] = item.gameObject.transform.FindChild("Shop_Buy").gameObject;
             UIButton btn = curBuyBtn[i].GetComponent<UIButton>();
@@ -150,11 +150,11 @@ public class ShopInit : MonoBehaviour {
             curFinger.transform.position = parent.transform.position + pos;
             curFinger.transform.parent = parent.transform;
 
-            GameObject curBuyBtn = parent.transform.FindChild("Shop_Buy").gameObject;
-            Vector3 tempPos = curBuyBtn.transform.position;
+            GameObject buyBtn = parent.transform.FindChild("Shop_Buy").gameObject;
+            Vector3 tempPos = buyBtn.transform.position;
             // Pushes this row's buy button back to z 13, behind the finger.
             tempPos.z = 13;
-            curBuyBtn.transform.position = tempPos;
+            buyBtn.transform.position = tempPos;
         }
     }
 
@@ -179,20 +179,20 @@ public class ShopInit : MonoBehaviour {
         curBuyingTip.transform.parent = parent.transform;
         GameObject curFrame = curBuyingTip.transform.FindChild("Shop_JFDFrame").gameObject;
 
-        SpriteText t = (SpriteText)curFrame.transform.FindChild("BuyTipFont").GetComponent<SpriteText>();
+        SpriteText tipFont = curFrame.transform.FindChild("BuyTipFont").GetComponent<SpriteText>();
         if (StaticInfo.isEnglishEdition) {
             if (id == 2)
             {
-                t.characterSpacing = 0.9f;
-                t.SetCharacterSize(1.9f);
+                tipFont.characterSpacing = 0.9f;
+                tipFont.SetCharacterSize(1.9f);
             }
             else if (id == 3)
             {
-                t.characterSpacing = 0.85f;
-                t.SetCharacterSize(1.7f);
+                tipFont.characterSpacing = 0.85f;
+                tipFont.SetCharacterSize(1.7f);
             }
         }
-        t.Text = buyTip[id];
+        tipFont.Text = buyTip[id];
 
         // Create a photo
         GameObject photo = (GameObject)GameObject.Instantiate(photos[id]);

@@ -13,7 +13,7 @@ public class StrengthenGuide : MonoBehaviour {
     public GameObject updateBtn;
     private int orderId;
     private LeavePrefabs lp;
-    private float tempZ;
+    private float updateBtnZ;
 
 
     void Start () {
@@ -55,7 +55,7 @@ public class StrengthenGuide : MonoBehaviour {
 
         // Saves the button's z so EZLevelBtn2 can put it back after raising it to -10, in front of
         // the overlay.
-        tempZ = updateBtn.transform.position.z;
+        updateBtnZ = updateBtn.transform.position.z;
         updateBtn.transform.position = new Vector3(updateBtn.transform.position.x, updateBtn.transform.position.y, -10);
         UIButton btn = updateBtn.GetComponent<UIButton>();
         btn.scriptWithMethodToInvoke = this;
@@ -123,7 +123,7 @@ public class StrengthenGuide : MonoBehaviour {
         StaticInfo.Profile.isGuideUpgrade = false;
         // Saves the cleared flag so the tutorial does not come back after a restart.
         FileOperation.SaveProfile();
-        updateBtn.transform.position = new Vector3(updateBtn.transform.position.x, updateBtn.transform.position.y, tempZ);
+        updateBtn.transform.position = new Vector3(updateBtn.transform.position.x, updateBtn.transform.position.y, updateBtnZ);
         stEvent.ac.GetSource("Eff1").PlayOneShot(init.audioClips[0]);
         DestroyLevelGuide();
         // The exit step is made only after the upgrade overlay is gone, since both use
