@@ -12,42 +12,42 @@ public class ChallengeTip : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if(StaticInfo.Profile!=null && StaticInfo.CurrentRank==null){
-			int tempIndex=0;
+			int rivalIndex=0;
 			if(!StaticInfo.Profile.isGudie1 &&!StaticInfo.Profile.isGudie2 && StaticInfo.Profile.isGudie3
 					&& !StaticInfo.isGuideReward){
 				// In this guide state the rival is fixed at index 29, unless that entry is the
 				// player.
-				tempIndex=29;
+				rivalIndex=29;
 			}
 			else{
-				tempIndex=Random.Range(0,StaticInfo.Profile.RankList.Count);
+				rivalIndex=Random.Range(0,StaticInfo.Profile.RankList.Count);
 			}
 			// Draws again until it finds a non-player entry. If every entry is the player, this
 			// loop never ends.
 			while(true){
-				if(StaticInfo.Profile.RankList[tempIndex].IsPlayer==true){
-					tempIndex=Random.Range(0,StaticInfo.Profile.RankList.Count);
+				if(StaticInfo.Profile.RankList[rivalIndex].IsPlayer==true){
+					rivalIndex=Random.Range(0,StaticInfo.Profile.RankList.Count);
 					
 				}
 				else{
 					break;
 				}
 			}
-			rankModel=StaticInfo.Profile.RankList[tempIndex];
+			rankModel=StaticInfo.Profile.RankList[rivalIndex];
 			int photoName=rankModel.PhotoId;
 			// Photo ids above 40 all use Head100.
 			if(photoName>40){
 				photoName=100;
 			}
-			GameObject temp=(GameObject)Object.Instantiate(Resources.Load("UI/Ranking/Heads/Head"+photoName.ToString()));
-			temp.transform.localScale=new Vector3(1,1,1);
-			UIButton sprite=temp.GetComponent<UIButton>();
+			GameObject head=(GameObject)Object.Instantiate(Resources.Load("UI/Ranking/Heads/Head"+photoName.ToString()));
+			head.transform.localScale=new Vector3(1,1,1);
+			UIButton sprite=head.GetComponent<UIButton>();
 			sprite.width=5.1f;
 			sprite.height=5.1f;
 			
 			//复位
-			temp.transform.position=this.gameObject.transform.position+new Vector3(8,5,-5);
-			temp.transform.parent=this.gameObject.transform;
+			head.transform.position=this.gameObject.transform.position+new Vector3(8,5,-5);
+			head.transform.parent=this.gameObject.transform;
 			//设置玩家名称
 			if(StaticInfo.isEnglishEdition){
 					vsText.Text=rankModel.Name+" Challenge You";

@@ -9,28 +9,28 @@ public class ChangePhoto : MonoBehaviour {
 	void Start () {
 		if(StaticInfo.isEnglishEdition){
 			if(changeBtn!=null){
-				UIButton temp=this.GetComponent<UIButton>();
+				UIButton button=this.GetComponent<UIButton>();
 				// Copy overwrites the whole button, including its callback and name. These are
 				// saved first and put back afterwards, so clicks still reach the same handler.
-				MonoBehaviour script=temp.scriptWithMethodToInvoke;
-				string method=temp.methodToInvoke;
-				string name=temp.name;
-				temp.Copy(changeBtn);
-				temp.scriptWithMethodToInvoke=script;
-				temp.methodToInvoke=method;
-				temp.name=name;
+				MonoBehaviour script=button.scriptWithMethodToInvoke;
+				string method=button.methodToInvoke;
+				string name=button.name;
+				button.Copy(changeBtn);
+				button.scriptWithMethodToInvoke=script;
+				button.methodToInvoke=method;
+				button.name=name;
 			}
 		}
 		if(StaticInfo.isComplexEdition){
 			if(CFCchangeBtn!=null){
-				UIButton temp=this.GetComponent<UIButton>();
-				MonoBehaviour script=temp.scriptWithMethodToInvoke;
-				string method=temp.methodToInvoke;
-				string name=temp.name;
-				temp.Copy(CFCchangeBtn);
-				temp.scriptWithMethodToInvoke=script;
-				temp.methodToInvoke=method;
-				temp.name=name;
+				UIButton button=this.GetComponent<UIButton>();
+				MonoBehaviour script=button.scriptWithMethodToInvoke;
+				string method=button.methodToInvoke;
+				string name=button.name;
+				button.Copy(CFCchangeBtn);
+				button.scriptWithMethodToInvoke=script;
+				button.methodToInvoke=method;
+				button.name=name;
 			}
 		}
 	}

@@ -27,7 +27,7 @@ public class LogoInit: MonoBehaviour
 		SelectLevelInit.levelStar=StaticInfo.Profile.StarCount;
 		
 		//设置屏幕常亮
-		Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		//解开关卡
 		SelectMapInit.OpenMapLock();
 		//初始化随机数

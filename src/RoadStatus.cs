@@ -83,10 +83,10 @@ public class RoadStatus : MonoBehaviour {
 	}
 	public Vector3 GetPoint(int i)
 	{
-		Transform temp = Points.transform.FindChild("p" + i) ;
-		if(temp != null)
+		Transform point = Points.transform.FindChild("p" + i) ;
+		if(point != null)
 		{
-			return temp.gameObject.transform.position ;
+			return point.gameObject.transform.position ;
 		}
 		// Zero means the point is missing, so an item would be placed at the world origin.
 		return Vector3.zero ;
