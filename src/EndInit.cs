@@ -40,7 +40,7 @@ public class EndInit : MonoBehaviour {
 	private bool isPlayPanel = true;
 	
 	public GameObject endTime;
-	private int endTimeNum = 55666;
+	private int endDistanceNum = 55666;
 	private int minuteTime;
 	private int secondTime;
 	private int millisecondTime;
@@ -547,10 +547,10 @@ public class EndInit : MonoBehaviour {
 	/// </summary>
 	void CreateDistanceNum()
 	{
-		endTimeNum = (int)StaticInfo.CurrentDistance;
+		endDistanceNum = (int)StaticInfo.CurrentDistance;
 		endTime.transform.FindChild("End_Time").gameObject.SetActiveRecursively(false);
 		CreateNum createNum = new CreateNum(string.Empty);
-		createNum.GetNumCreateObj(endTimeNum,endTime.transform.position + new Vector3(5,-0.5f,-1),new Vector3(1,1,1),1.6f,endTime,nums);
+		createNum.GetNumCreateObj(endDistanceNum,endTime.transform.position + new Vector3(5,-0.5f,-1),new Vector3(1,1,1),1.6f,endTime,nums);
 	}
 	
 	/// <summary>
@@ -558,11 +558,11 @@ public class EndInit : MonoBehaviour {
 	/// </summary>
 	GameObject CreateEvaluate(GameObject obj)
 	{
-		GameObject temp = (GameObject)Instantiate(obj);
-		temp.AddComponent<Animation>();
-		temp.animation.AddClip(evaluateClip,"evaluateClip");
-		temp.transform.localScale = new Vector3(0,0,0);
-		return temp;
+		GameObject evaluateObj = (GameObject)Instantiate(obj);
+		evaluateObj.AddComponent<Animation>();
+		evaluateObj.animation.AddClip(evaluateClip,"evaluateClip");
+		evaluateObj.transform.localScale = new Vector3(0,0,0);
+		return evaluateObj;
 	}
 	
 	/// <summary>
@@ -659,43 +659,43 @@ public class EndInit : MonoBehaviour {
 					StartCoroutine(IGuideAutoChangeNext());
 				}							
 			
-				GameObject tempObj = null;
+				GameObject medal = null;
 				// The medal is gold, silver or copper for 3, 2 or 1 stars, and the lost prefab for
 				// 0. The lost prefab uses its own clip and a slightly lower position.
 				if(starCount == 3)
 				{
-					tempObj = (GameObject)Instantiate(gold);
+					medal = (GameObject)Instantiate(gold);
 				}
 				else if(starCount == 2)
 				{
-					tempObj = (GameObject)Instantiate(silver);
+					medal = (GameObject)Instantiate(silver);
 				}
 				else if(starCount == 1)
 				{
-					tempObj = (GameObject)Instantiate(copper);
+					medal = (GameObject)Instantiate(copper);
 				}
 				else
 				{
-					tempObj = (GameObject)Instantiate(lost);
+					medal = (GameObject)Instantiate(lost);
 				}
 				
 				if(starCount > 0)
 				{
-					if(tempObj != null)
+					if(medal != null)
 					{
-						tempObj.transform.position = new Vector3 (0,6.6f,-1);
-						Animation ani = tempObj.AddComponent<Animation>();
+						medal.transform.position = new Vector3 (0,6.6f,-1);
+						Animation ani = medal.AddComponent<Animation>();
 						ani.AddClip(evaluateClip2,"EvaluateClip");
 						ani.Play("EvaluateClip");
 					}
 				}
 				else
 				{
-					if(tempObj != null)
+					if(medal != null)
 					{
-						tempObj.transform.localScale = new Vector3(1,1,1);
-						tempObj.transform.position = new Vector3 (0,6.3f,-1);
-						Animation ani = tempObj.AddComponent<Animation>();
+						medal.transform.localScale = new Vector3(1,1,1);
+						medal.transform.position = new Vector3 (0,6.3f,-1);
+						Animation ani = medal.AddComponent<Animation>();
 						ani.AddClip(evaluateClip3,"EvaluateClip");
 						ani.Play("EvaluateClip");
 					}
@@ -824,26 +824,26 @@ public class EndInit : MonoBehaviour {
 	/// 2 adds a mouth effect on win and a foot effect on lose. The foot effect sits 30 units above
 	/// the foot.
 	/// </summary>
-	void AddCharEff(int id, GameObject obj)
+	void AddCharEff(int id, GameObject character)
 	{
 		switch(id)
 		{
 		case 0:
 			if(isWin)
 			{
-				GameObject tempObj = (GameObject)Instantiate(charEffs[1]);
-				tempObj.transform.position = GetEmilyEffMouth(obj).transform.position;
-				tempObj.transform.parent = GetEmilyEffMouth(obj).transform;
+				GameObject mouthEff = (GameObject)Instantiate(charEffs[1]);
+				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
+				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
 			}
 			else
 			{
-				GameObject tempObj = (GameObject)Instantiate(charEffs[2]);
-				tempObj.transform.position = GetEmilyEffMouth(obj).transform.position;
-				tempObj.transform.parent = GetEmilyEffMouth(obj).transform;
+				GameObject mouthEff = (GameObject)Instantiate(charEffs[2]);
+				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
+				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
 				
-				GameObject tempObj2 = (GameObject)Instantiate(charEffs[0]);
-				tempObj2.transform.position = GetEffectFoot(obj).transform.position + new Vector3(0,30,0);
-				tempObj2.transform.parent = GetEffectFoot(obj).transform;
+				GameObject footEff = (GameObject)Instantiate(charEffs[0]);
+				footEff.transform.position = GetEffectFoot(character).transform.position + new Vector3(0,30,0);
+				footEff.transform.parent = GetEffectFoot(character).transform;
 			}
 			break;
 		case 1:
@@ -852,23 +852,23 @@ public class EndInit : MonoBehaviour {
 			}
 			else
 			{
-				GameObject tempObj2 = (GameObject)Instantiate(charEffs[0]);
-				tempObj2.transform.position = GetEffectFoot(obj).transform.position + new Vector3(0,30,0);
-				tempObj2.transform.parent = GetEffectFoot(obj).transform;
+				GameObject footEff = (GameObject)Instantiate(charEffs[0]);
+				footEff.transform.position = GetEffectFoot(character).transform.position + new Vector3(0,30,0);
+				footEff.transform.parent = GetEffectFoot(character).transform;
 			}
 			break;
 		case 2:
 			if(isWin)
 			{
-				GameObject tempObj = (GameObject)Instantiate(charEffs[3]);
-				tempObj.transform.position = GetEmilyEffMouth(obj).transform.position;
-				tempObj.transform.parent = GetEmilyEffMouth(obj).transform;
+				GameObject mouthEff = (GameObject)Instantiate(charEffs[3]);
+				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
+				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
 			}
 			else
 			{
-				GameObject tempObj2 = (GameObject)Instantiate(charEffs[0]);
-				tempObj2.transform.position = GetEffectFoot(obj).transform.position + new Vector3(0,30,0);
-				tempObj2.transform.parent = GetEffectFoot(obj).transform;
+				GameObject footEff = (GameObject)Instantiate(charEffs[0]);
+				footEff.transform.position = GetEffectFoot(character).transform.position + new Vector3(0,30,0);
+				footEff.transform.parent = GetEffectFoot(character).transform;
 			}
 			break;
 		case 3:
@@ -1132,8 +1132,7 @@ public class EndInit : MonoBehaviour {
 		curEndRewardShadow.transform.GetChild(0).gameObject.SetActiveRecursively(false);
 		curEndRewardShadow.transform.GetChild(2).gameObject.SetActiveRecursively(false);
 		
-		int ran = Random.Range(0,8);
-		switch(ran)
+		switch(Random.Range(0,8))
 		{
 		case 0:
 			
@@ -1215,7 +1214,7 @@ public class EndInit : MonoBehaviour {
 		SpriteText font = tip.transform.FindChild("EndGuideFont").GetComponent<SpriteText>();
 		UIButton btn = tip.transform.FindChild("EndGuideBtn").GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = endEvent;
-		GameObject tempObj = null;
+		GameObject icon = null;
 		if(id == 1)
 		{
 			if(StaticInfo.isEnglishEdition)
@@ -1265,9 +1264,9 @@ public class EndInit : MonoBehaviour {
 				font.Text = "氮气回复太慢？ 来升级吧！下一关将会陨石满天！！";
 			}
 			
-			tempObj = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconYunShi") );
-			tempObj.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
-			tempObj.transform.parent = tip.transform;
+			icon = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconYunShi") );
+			icon.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
+			icon.transform.parent = tip.transform;
 			btn.methodToInvoke = "EZGuideTip5";
 		}
 		else if(id == 6)
@@ -1281,9 +1280,9 @@ public class EndInit : MonoBehaviour {
 				font.Text = "下一关龙卷风将要来袭！减少飞天冷却时间，无视龙卷风追尾，体验飞翔的感觉！！";
 			}
 			
-			tempObj = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconLJF") );	
-			tempObj.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
-			tempObj.transform.parent = tip.transform;
+			icon = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconLJF") );	
+			icon.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
+			icon.transform.parent = tip.transform;
 			btn.methodToInvoke = "EZGuideTip6";
 		}
 		else if(id == 7)
@@ -1299,9 +1298,9 @@ public class EndInit : MonoBehaviour {
 			
 			btn.methodToInvoke = "EZGuideTip7";
 
-			tempObj = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDiXian") );
-			tempObj.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
-			tempObj.transform.parent = tip.transform;
+			icon = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDiXian") );
+			icon.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
+			icon.transform.parent = tip.transform;
 		}
 		else if(id == 8)
 		{
@@ -1333,9 +1332,9 @@ public class EndInit : MonoBehaviour {
 			// finger guide shows.
 			btn.gameObject.SetActiveRecursively(false);
 			tipLayer.transform.position += new Vector3(10,0,0);
-			tempObj = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDaoTa") );	
-			tempObj.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
-			tempObj.transform.parent = tip.transform;
+			icon = (GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDaoTa") );	
+			icon.transform.position = tip.transform.position + new Vector3(0,7.3f,-1);
+			icon.transform.parent = tip.transform;
 			
 			isShowFinger = true;
 			
@@ -1398,9 +1397,9 @@ public class EndInit : MonoBehaviour {
 	
 	public void CreateGuideJFDRewardTip2()
 	{
-		GameObject temp = (GameObject)Instantiate(guideRewardTip2);
+		GameObject tipObj = (GameObject)Instantiate(guideRewardTip2);
 		
-		GameObject buyTip = (GameObject)temp.transform.FindChild("Select_BuyTip").gameObject;
+		GameObject buyTip = tipObj.transform.FindChild("Select_BuyTip").gameObject;
 	
 		//文字
 		GameObject languageGuide = buyTip.transform.FindChild("Select_BuyLanguageGuide").gameObject;
@@ -1589,7 +1588,7 @@ public class EndInit : MonoBehaviour {
 		}
 	}	
 	//pos type 0coin 1gem 2rocket count
-	GameObject CreateRewardTipOne(GameObject curERT, Vector3 pos, int type, int count, int gemCount)
+	GameObject CreateRewardTipOne(GameObject curERT, Vector3 pos, int type, int count, int gemType)
 	{
 		curERT = (GameObject)Instantiate(endRewardTip);
 		curERT.transform.position = pos;
@@ -1612,39 +1611,39 @@ public class EndInit : MonoBehaviour {
 			}
 			else if(type == 1)
 			{
-				if(gemCount == 0)
+				if(gemType == 0)
 				{
 					StaticInfo.Profile.GreenStone += count;
 					font.Text = "绿宝石x"+count.ToString();
 				}
-				else if(gemCount == 1)
+				else if(gemType == 1)
 				{
 					StaticInfo.Profile.RedStone += count;
 					font.Text = "红宝石x"+count.ToString();
 				}
-				else if(gemCount == 2)
+				else if(gemType == 2)
 				{
 					StaticInfo.Profile.BlueStone += count;
 					font.Text = "蓝宝石x"+count.ToString();
 				}
-				else if(gemCount == 3)
+				else if(gemType == 3)
 				{
 					StaticInfo.Profile.BlackStone += count;
 					font.Text = "黑宝石x"+count.ToString();
 				}
-				else if(gemCount == 4)
+				else if(gemType == 4)
 				{
 					StaticInfo.Profile.PurpleStone += count;
 					font.Text = "紫宝石x"+count.ToString();
 				}
-				else if(gemCount == 5)
+				else if(gemType == 5)
 				{
 					StaticInfo.Profile.YellowStone += count;
 					font.Text = "黄宝石x"+count.ToString();
 				}
-				else if(gemCount == 6)
+				else if(gemType == 6)
 				{
-					// gemCount 6 adds count to five stone kinds. Yellow is not included.
+					// gemType 6 adds count to five stone kinds. Yellow is not included.
 					StaticInfo.Profile.GreenStone += count;
 					StaticInfo.Profile.RedStone += count;
 					StaticInfo.Profile.BlueStone += count;
