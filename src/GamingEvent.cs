@@ -9,8 +9,7 @@ public class GamingEvent : MonoBehaviour {
     void Start()
     {
         curScene = Application.loadedLevelName;
-        GameObject uiCameraParent = GameObject.Find("UICamera");
-        uiCamera = uiCameraParent.camera;
+        uiCamera = GameObject.Find("UICamera").camera;
 
         ChangePropText();
 
@@ -33,7 +32,7 @@ public class GamingEvent : MonoBehaviour {
     public SpriteText rocketText;
     public GameObject exitGame;        //退出游戏预设
     GameObject curExitGame;     //当前创建的退出游戏
-    bool isTemp = true;
+    bool isPanelNameUnset = true;
     /// <summary>
     /// Update is called once per frame
     /// </summary>
@@ -59,7 +58,7 @@ public class GamingEvent : MonoBehaviour {
             }
 
             //防止点击下拉菜单
-            if (isTemp)
+            if (isPanelNameUnset)
             {
                 if (pauseBtn.active)
                 {
@@ -68,11 +67,10 @@ public class GamingEvent : MonoBehaviour {
                 }
                 if (shopBtn.active)
                 {
-                    GameObject shopbtn = GameObject.Find("Btn_Shop");
-                    UIBtnChangePanel uiS = shopbtn.GetComponent<UIBtnChangePanel>();
+                    UIBtnChangePanel uiS = GameObject.Find("Btn_Shop").GetComponent<UIBtnChangePanel>();
                     uiS.panel = "ShopPanel";
                 }
-                isTemp = false;
+                isPanelNameUnset = false;
             }
         }
 
@@ -289,14 +287,14 @@ public class GamingEvent : MonoBehaviour {
         prefabs.transform.position = uiData.UIParent.transform.position;
         prefabs.name = "LoadingPrefabs";
 
-        GameObject ui = prefabs.transform.FindChild("Loading_Line").gameObject;
+        GameObject loadingLine = prefabs.transform.FindChild("Loading_Line").gameObject;
         float fR = Screen.width * 1f / Screen.height;
         if (fR > (5f / 3))
         {
             fR = Screen.width / 800.0f;
             if (fR > (432.0f / 400))
                 fR = 432.0f / 400.0f;
-            ui.transform.localScale = new Vector3(fR, 1.0f, 1.0f);
+            loadingLine.transform.localScale = new Vector3(fR, 1.0f, 1.0f);
         }
 
         uiParent.SetActiveRecursively(false);

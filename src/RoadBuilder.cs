@@ -28,7 +28,7 @@ public class RoadBuilder : MonoBehaviour {
 	private LevelModel lv;
 	public GameObject player;
 	public GameObject feng;
-	int t = 0;
+	int trapFrameCount = 0;
 	
 	public delegate void ArriveEventHandler(float posX);
 	public event ArriveEventHandler OnArrive;
@@ -227,8 +227,8 @@ public class RoadBuilder : MonoBehaviour {
 					// The counter is reset to 0 inside CreateYunshi_R even when pause or the gold
 					// stretch makes it return early, so a random hazard is tried about every 100
 					// frames.
-					t++ ;
-					if(t>=100)
+					trapFrameCount++ ;
+					if(trapFrameCount>=100)
 					{
 						CreateYunshi_R();
 					}
@@ -429,19 +429,18 @@ public class RoadBuilder : MonoBehaviour {
 		{
 			return ;
 		}
-        GameObject temp = null;
 
-        temp = Instantiate(GetPreObj(key)) as GameObject;
+        GameObject hazard = Instantiate(GetPreObj(key)) as GameObject;
           
-        temp.transform.position = new Vector3(player.transform.position.x + distance, 0, player.transform.position.z);
-        DestoryObjList.Add(temp);
+        hazard.transform.position = new Vector3(player.transform.position.x + distance, 0, player.transform.position.z);
+        DestoryObjList.Add(hazard);
 		
 		
     }
 	
 	void CreateYunshi_R()
 	{
-		t = 0;
+		trapFrameCount = 0;
 		if(StaticInfo.IsGamePause)
 		{
 			return ;
@@ -461,10 +460,9 @@ public class RoadBuilder : MonoBehaviour {
 			// file 1.
 			if(j <= lv.RandomTrapProbability + TrapUp)
 			{
-		        GameObject temp = null;
-		        temp = Instantiate(GetPreObj(lv.RandomTrapFile[j % lv.RandomTrapFile.Count])) as GameObject;
-		        temp.transform.position = new Vector3(player.transform.position.x + lv.RandomTrapDistance, 0, player.transform.position.z);
-				DestoryObjList.Add(temp);
+		        GameObject hazard = Instantiate(GetPreObj(lv.RandomTrapFile[j % lv.RandomTrapFile.Count])) as GameObject;
+		        hazard.transform.position = new Vector3(player.transform.position.x + lv.RandomTrapDistance, 0, player.transform.position.z);
+				DestoryObjList.Add(hazard);
         	}
 			if(lv.IsRandom)
 			{
@@ -505,12 +503,12 @@ public class RoadBuilder : MonoBehaviour {
 				road = Instantiate(pre) as GameObject;
 				bestPos = rs.EndPos.transform.position;
 				//由于在中途创建时地块的endpoint还执行了前一个地块的transform 所以需要在这里跟新地块的trap长度
-				RoadStatus rs2  = road.GetComponentInChildren<RoadStatus>();
-				if(rs2.HasTrap)
+				RoadStatus newRs  = road.GetComponentInChildren<RoadStatus>();
+				if(newRs.HasTrap)
 				{
 					// Per-road trap distance from the level data overrides the prefab's default of
 					// 35.
-					rs2.Distance = r.RTrapDistance;
+					newRs.Distance = r.RTrapDistance;
 				}
 				road.transform.position = bestPos;
 				RoadList.Add(road);
@@ -580,8 +578,8 @@ public class RoadBuilder : MonoBehaviour {
 		{
 			if(OnArrive != null)
 				OnArrive(bestPos.x);
-			GameObject endPre = Instantiate(PreEndBuilding) as GameObject;
-			endPre.transform.position = bestPos;
+			GameObject endBuilding = Instantiate(PreEndBuilding) as GameObject;
+			endBuilding.transform.position = bestPos;
 		}
 		
 		if(!string.IsNullOrEmpty(r.EventName))
@@ -890,7 +888,7 @@ public class RoadBuilder : MonoBehaviour {
 				RoadList.Add(road);
 			}
 		}
-		RoadStatus rs2 = road.GetComponentInChildren<RoadStatus>();
+		RoadStatus newRs = road.GetComponentInChildren<RoadStatus>();
 		List<string> list = new List<string>();
 		if(IsGold){
 			int max = 101;
@@ -1004,14 +1002,14 @@ public class RoadBuilder : MonoBehaviour {
 		}
 		
 		
-		if(rs2.Type == RoadStatus.RoadType.Straight)
+		if(newRs.Type == RoadStatus.RoadType.Straight)
 		{
-			CreateItem(rs2,list[0],list[1],list[2],list[3],list[4],list[5],list[6],list[7]);
+			CreateItem(newRs,list[0],list[1],list[2],list[3],list[4],list[5],list[6],list[7]);
 		}
 		else
 		{
 			// Slopes leave points 2 to 4 empty.
-			CreateItem(rs2,list[0]	,null	,null	,null	,list[4],	list[5],	list[6],	list[7]);
+			CreateItem(newRs,list[0]	,null	,null	,null	,list[4],	list[5],	list[6],	list[7]);
 		}
 		// Fires when the third segment is built during Init, which puts the player on that
 		// segment's start.
