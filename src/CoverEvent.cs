@@ -374,8 +374,7 @@ public class CoverEvent : MonoBehaviour {
 			curCoverSetup = (GameObject)Instantiate(coverSetup);
 		    curCoverSetup.transform.parent = parent.transform;
 		 
-			UIButton newCoverSetupUIButton = null;
-			newCoverSetupUIButton = curCoverSetup.transform.FindChild("Return").GetComponent<UIButton>();
+			UIButton newCoverSetupUIButton = curCoverSetup.transform.FindChild("Return").GetComponent<UIButton>();
 		 	newCoverSetupUIButton.scriptWithMethodToInvoke = this;
 		    newCoverSetupUIButton.methodToInvoke = "EZSetupReturn";
 		 
@@ -557,13 +556,13 @@ public class CoverEvent : MonoBehaviour {
 			SpriteText exitFont = curExitGame.transform.FindChild("ExitFont").GetComponent<SpriteText>();
 			exitFont.Text = "是否退出游戏？";
 	
-			UIButton tempExitYes = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
-			tempExitYes.scriptWithMethodToInvoke = this;
-			tempExitYes.methodToInvoke = "EZExitYes";
+			UIButton exitYes = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
+			exitYes.scriptWithMethodToInvoke = this;
+			exitYes.methodToInvoke = "EZExitYes";
 			
-			UIButton tempExitNo = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
-			tempExitNo.scriptWithMethodToInvoke = this;
-			tempExitNo.methodToInvoke = "EZExitNo";
+			UIButton exitNo = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
+			exitNo.scriptWithMethodToInvoke = this;
+			exitNo.methodToInvoke = "EZExitNo";
 		}
 	}
 	

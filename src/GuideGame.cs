@@ -41,8 +41,8 @@ public class GuideGame : MonoBehaviour {
 	private float magnetTipTime;
 
 	private GuideTalking gt;
-	private int j;
-	private int t;
+	private int jumpTipCount;
+	private int speedUpTipCount;
 
 	private GameObject curNitrogenFinger;
     /// <summary>
@@ -176,38 +176,38 @@ public class GuideGame : MonoBehaviour {
 					gt.count = 0;
 				}
 
-				j++;
+				jumpTipCount++;
 				GameObject GuideFrame = curGuideClickJump.transform.FindChild("GuideFrame").gameObject;
 				SpriteText GuideFrame_SpriteText = GuideFrame.transform.FindChild("FrameFont").GetComponent<SpriteText>();
 				UIButton btn = curGuideClickJump.transform.FindChild("GuideFrame").GetComponent<UIButton>();
 				btn.scriptWithMethodToInvoke = this;
 				btn.methodToInvoke = "EZClickJump";
 
-                // The English text ignores j. On the Chinese side, j above 8 leaves the prefab's
-                // own text.
+                // The English text ignores the count. On the Chinese side, a count above 8 leaves the
+                // prefab's own text.
                 if (StaticInfo.isEnglishEdition) GuideFrame_SpriteText.Text = "Tap the screen to jump";
                 else
                 { 
-		            if(j==1){
+		            if(jumpTipCount==1){
                         GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                     }
-		            else if(j==2){
+		            else if(jumpTipCount==2){
                         GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                     }
-		            else if(j==3){
+		            else if(jumpTipCount==3){
                         GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                     }
-		            else if(j==4){
+		            else if(jumpTipCount==4){
                         GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                     }
-		            else if(j == 5){
+		            else if(jumpTipCount == 5){
                         GuideFrame_SpriteText.Text = "空中 + 跳跃 = 二段跳跃";
                     }
-		            else if(j == 6){
+		            else if(jumpTipCount == 6){
                         GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                     }
-                    else if (j == 7) GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
-                    else if (j == 8) GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
+                    else if (jumpTipCount == 7) GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
+                    else if (jumpTipCount == 8) GuideFrame_SpriteText.Text = "点击屏幕 = 跳跃";
                 }
 
 			} else {
@@ -255,7 +255,7 @@ public class GuideGame : MonoBehaviour {
 	public void CreateSpeepUp(bool NoText){
 		if(curGuideSpeedUp == null){
 			if(!NoText){
-                t++;
+                speedUpTipCount++;
                 curGuideSpeedUp = (GameObject)Instantiate(guideSpeedUp);
                 curGuideSpeedUp.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
                 curGuideSpeedUp.transform.parent = UIParent.transform;
@@ -270,15 +270,15 @@ public class GuideGame : MonoBehaviour {
                 if (StaticInfo.isEnglishEdition) GuideFrame_SpriteText.Text = "Slide to right to step the gas";
                 else
                 { 
-                    if(t==1) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if(t==2) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if(t==3) GuideFrame_SpriteText.Text = "向前划 x N = 连续加速";
-                    else if(t==4) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if (t == 5) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if (t == 6) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if (t == 7) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if (t == 8) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
-                    else if (t == 9) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    if(speedUpTipCount==1) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if(speedUpTipCount==2) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if(speedUpTipCount==3) GuideFrame_SpriteText.Text = "向前划 x N = 连续加速";
+                    else if(speedUpTipCount==4) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if (speedUpTipCount == 5) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if (speedUpTipCount == 6) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if (speedUpTipCount == 7) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if (speedUpTipCount == 8) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
+                    else if (speedUpTipCount == 9) GuideFrame_SpriteText.Text = "向前划 = 氮气加速";
                 }
 			} else {
                     curGuideSpeedUp = (GameObject)Instantiate(guideSpeedUp2);

@@ -11,7 +11,7 @@ public class GuideTalking : MonoBehaviour {
 	public float destroyTime;
 	
 	private float curTime;
-	private bool isTemp=true;
+	private bool isFailPending=true;
 	
 	void Start () {
 		switch(count){
@@ -51,10 +51,10 @@ public class GuideTalking : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The fail event fires once, when destroyTime has elapsed with the prompt still shown.
-		if(isTemp){
+		if(isFailPending){
 			curTime += Time.deltaTime;
 			if(curTime >= destroyTime){
-				isTemp=false;
+				isFailPending=false;
 				switch(count){
 					case 0:
 					    if(!StaticInfo.Profile.isBuyGame && StaticInfo.SelectedLevelIndex == 97){

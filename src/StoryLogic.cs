@@ -23,10 +23,10 @@ public class StoryLogic : MonoBehaviour {
 	private GameObject tempFont2;
 	private GameObject tempFont3;
 	private GameObject tempFont4;
-	private bool isTemp1=true;
-	private bool isTemp2=true;
-	private bool isTemp3=true;
-	private bool isTemp4=true;
+	private bool isStep1Pending=true;
+	private bool isStep2Pending=true;
+	private bool isStep3Pending=true;
+	private bool isStep4Pending=true;
 	private int orderID=0;
 	private float curOrderTime=0;
 	/// <summary>
@@ -110,7 +110,7 @@ public class StoryLogic : MonoBehaviour {
 	void Update () {
 		//第一关剧情指导
 		if(StaticInfo.isGuideStory1){
-			// Each step shows its new subtitle and picture once, guarded by its isTemp flag, and
+			// Each step shows its new subtitle and picture once, guarded by its pending flag, and
 			// then waits changeTime. With the default of 3 seconds, an untouched guide lasts about
 			// 9 seconds before step 3 closes it.
 			switch(orderID){
@@ -124,8 +124,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;
 						break;
 					case 1:
-						if(isTemp1){
-							isTemp1=false;
+						if(isStep1Pending){
+							isStep1Pending=false;
 							//隐藏之前字幕并播放
 							tempFont1.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -140,8 +140,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;						
 						break;
 					case 2:
-						if(isTemp2){
-							isTemp2=false;
+						if(isStep2Pending){
+							isStep2Pending=false;
 							//隐藏之前字幕并播放
 							tempFont2.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -177,8 +177,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;
 						break;
 					case 1:
-						if(isTemp1){
-							isTemp1=false;
+						if(isStep1Pending){
+							isStep1Pending=false;
 							//隐藏之前字幕并播放
 							tempFont1.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -193,8 +193,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;						
 						break;
 					case 2:
-						if(isTemp2){
-							isTemp2=false;
+						if(isStep2Pending){
+							isStep2Pending=false;
 							//隐藏之前字幕并播放
 							tempFont2.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -230,8 +230,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;
 						break;
 					case 1:
-						if(isTemp1){
-							isTemp1=false;
+						if(isStep1Pending){
+							isStep1Pending=false;
 							//隐藏之前字幕并播放
 							tempFont1.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -246,8 +246,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;						
 						break;
 					case 2:
-						if(isTemp2){
-							isTemp2=false;
+						if(isStep2Pending){
+							isStep2Pending=false;
 							//隐藏之前字幕并播放
 							tempFont2.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -262,8 +262,8 @@ public class StoryLogic : MonoBehaviour {
 						curOrderTime+=Time.deltaTime;						
 						break;
 					case 3:
-						if(isTemp3){
-							isTemp3=false;
+						if(isStep3Pending){
+							isStep3Pending=false;
 							//隐藏之前字幕并播放
 							tempFont3.animation.Play("StoryFont2");
 							//显示之后字幕
@@ -293,9 +293,7 @@ public class StoryLogic : MonoBehaviour {
 						//开始修正UI
 						tempLeavePrefabs.UIFixer(tempPrefabs);
 						//停止音乐
-						GameObject tempAudio=GameObject.Find("AudioControlUI");
-						AudioControlUI tempAudioCon=tempAudio.GetComponent<AudioControlUI>();
-						tempAudioCon.StopAll();
+						GameObject.Find("AudioControlUI").GetComponent<AudioControlUI>().StopAll();
 						break;
 				}				
 
