@@ -18,7 +18,7 @@ public class CoverEvent : MonoBehaviour {
 	
 	private GameObject curCoverHelp;
 	private GameObject curCoverSetup;
-	private GameObject curMucisSureObj;
+	private GameObject curMusicSureObj;
 	private GameObject curSoundSureObj;
 	private GameObject curEffectSureObj;
 	public static bool isPlayMusic;
@@ -27,8 +27,8 @@ public class CoverEvent : MonoBehaviour {
 	
 	public static int modelType = 1;
 	
-	private bool isPlayButtonSacle = true;
-	private float playButtonSacle = 1.0f;
+	private bool isPlayButtonScale = true;
+	private float playButtonScale = 1.0f;
 	public GameObject playButton;
 	
 	private bool isPlayBtnIn;
@@ -144,21 +144,21 @@ public class CoverEvent : MonoBehaviour {
 	void Update () {
 		// The scale changes by 0.001 per frame, so one swing from 1.0 to 1.2 takes 200 frames. The
 		// speed depends on frame rate, not on time.
-		if(isPlayButtonSacle){
-		    	playButtonSacle += 0.001f;
-		    	if(playButtonSacle >= 1.2f){
-			   		playButtonSacle = 1.2f;
-			   		isPlayButtonSacle = false;
+		if(isPlayButtonScale){
+		    	playButtonScale += 0.001f;
+		    	if(playButtonScale >= 1.2f){
+			   		playButtonScale = 1.2f;
+			   		isPlayButtonScale = false;
 		    	}
 	   	}else{
-		    	playButtonSacle -= 0.001f;
-		    	if(playButtonSacle <= 1.0f){
-			    	playButtonSacle = 1.0f;
-			   	 	isPlayButtonSacle = true;
+		    	playButtonScale -= 0.001f;
+		    	if(playButtonScale <= 1.0f){
+			    	playButtonScale = 1.0f;
+			   	 	isPlayButtonScale = true;
 		    	}
 	   	}
 	   
-	   	playButton.transform.localScale = new Vector3(playButtonSacle, playButtonSacle, 1);
+	   	playButton.transform.localScale = new Vector3(playButtonScale, playButtonScale, 1);
     	
   	if(isPlayLogo){
    		// The intro starts once the CoverCar animation is no longer playing. The isPlayLogo flag
@@ -382,11 +382,11 @@ public class CoverEvent : MonoBehaviour {
 		 	newCoverSetupUIButton = newMusic.GetComponent<UIButton>();
 		 	newCoverSetupUIButton.scriptWithMethodToInvoke = this;
 		 	newCoverSetupUIButton.methodToInvoke = "EZSetupMusic";
-		 	curMucisSureObj = newMusic.transform.GetChild(0).gameObject;
+		 	curMusicSureObj = newMusic.transform.GetChild(0).gameObject;
 		 	if(isPlayMusic){
-		   		curMucisSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+		   		curMusicSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		 	}else{
-		   		curMucisSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+		   		curMusicSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
 		 	}
 		 
 			GameObject newSound = curCoverSetup.transform.FindChild("Sound").gameObject;
@@ -458,11 +458,11 @@ public class CoverEvent : MonoBehaviour {
 		// SetMusic receives the value from before the toggle, and the flag is flipped afterwards.
 		if(isPlayMusic){
 		   ac.SetMusic(isPlayMusic);
-		   curMucisSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+		   curMusicSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
 	       isPlayMusic = false;
 	  	}else{
 		  ac.SetMusic(isPlayMusic);
-		  curMucisSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+		  curMusicSureObj.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 	      isPlayMusic = true;
 	  	}
 	  	if(StaticInfo.Profile != null)

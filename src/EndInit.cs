@@ -832,14 +832,14 @@ public class EndInit : MonoBehaviour {
 			if(isWin)
 			{
 				GameObject mouthEff = (GameObject)Instantiate(charEffs[1]);
-				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
-				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
+				mouthEff.transform.position = GetEffectMouth(character).transform.position;
+				mouthEff.transform.parent = GetEffectMouth(character).transform;
 			}
 			else
 			{
 				GameObject mouthEff = (GameObject)Instantiate(charEffs[2]);
-				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
-				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
+				mouthEff.transform.position = GetEffectMouth(character).transform.position;
+				mouthEff.transform.parent = GetEffectMouth(character).transform;
 				
 				GameObject footEff = (GameObject)Instantiate(charEffs[0]);
 				footEff.transform.position = GetEffectFoot(character).transform.position + new Vector3(0,30,0);
@@ -861,8 +861,8 @@ public class EndInit : MonoBehaviour {
 			if(isWin)
 			{
 				GameObject mouthEff = (GameObject)Instantiate(charEffs[3]);
-				mouthEff.transform.position = GetEmilyEffMouth(character).transform.position;
-				mouthEff.transform.parent = GetEmilyEffMouth(character).transform;
+				mouthEff.transform.position = GetEffectMouth(character).transform.position;
+				mouthEff.transform.parent = GetEffectMouth(character).transform;
 			}
 			else
 			{
@@ -881,7 +881,7 @@ public class EndInit : MonoBehaviour {
 		return obj.transform.FindChild("EFF_Foot").gameObject;
 	}
 	
-	GameObject GetEmilyEffMouth(GameObject obj)
+	GameObject GetEffectMouth(GameObject obj)
 	{
 		// This walks the full bone path by name. A rig without exactly this hierarchy throws here.
 		return obj.transform.FindChild("Bip001").FindChild("Bip001 Pelvis").FindChild("Bip001 Spine").FindChild("Bip001 Spine1").FindChild("Bip001 Neck").FindChild("Bip001 Head").FindChild("EFF_Mouth").gameObject;

@@ -14,7 +14,7 @@ public class RoadBuilder : MonoBehaviour {
 	private List<RoadModel> SafeRoad = new List<RoadModel>() ;
 	private List<RoadModel> DanRoad = new List<RoadModel>() ;
 	public List<GameObject> RoadList = new List<GameObject>() ; 
-	private List<GameObject> DestoryObjList = new List<GameObject>() ;
+	private List<GameObject> DestroyObjList = new List<GameObject>() ;
 	private List<GameObject> ScenesList = new List<GameObject>() ;
 	private List<GameObject> ItemList = new List<GameObject>() ;
 	private string NextRoadName = string.Empty ; 
@@ -322,12 +322,12 @@ public class RoadBuilder : MonoBehaviour {
 	{
 		
 		// Loops run backwards so RemoveAt does not shift the entries still to be visited.
-		for (int i = DestoryObjList.Count - 1; i >= 0; i--) {
+		for (int i = DestroyObjList.Count - 1; i >= 0; i--) {
 			//20是单块地砖的长度
-			if(player.transform.position.x - DestoryObjList[i].transform.position.x > 20 * Count)
+			if(player.transform.position.x - DestroyObjList[i].transform.position.x > 20 * Count)
 			{
-				Destroy(DestoryObjList[i]) ;
-				DestoryObjList.RemoveAt(i) ;
+				Destroy(DestroyObjList[i]) ;
+				DestroyObjList.RemoveAt(i) ;
 			}
 		}
 		for (int i = EvaluateList.Count - 1; i >= 0; i--) {
@@ -433,7 +433,7 @@ public class RoadBuilder : MonoBehaviour {
         GameObject hazard = Instantiate(GetPreObj(key)) as GameObject;
           
         hazard.transform.position = new Vector3(player.transform.position.x + distance, 0, player.transform.position.z);
-        DestoryObjList.Add(hazard);
+        DestroyObjList.Add(hazard);
 		
 		
     }
@@ -462,7 +462,7 @@ public class RoadBuilder : MonoBehaviour {
 			{
 		        GameObject hazard = Instantiate(GetPreObj(lv.RandomTrapFile[j % lv.RandomTrapFile.Count])) as GameObject;
 		        hazard.transform.position = new Vector3(player.transform.position.x + lv.RandomTrapDistance, 0, player.transform.position.z);
-				DestoryObjList.Add(hazard);
+				DestroyObjList.Add(hazard);
         	}
 			if(lv.IsRandom)
 			{
